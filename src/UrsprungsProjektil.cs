@@ -1,0 +1,58 @@
+using System.Collections;
+using UnityEngine;
+public class UrsprungsProjektil : MonoBehaviour
+{
+    public virtual void Start()
+    {
+        // Each projectile raises the shared counter here and lowers it in OnDestroy; the enemy
+        // turn ends when it reaches zero.
+        Projektil.momentanAktiv++;
+        Vector2 v = GetComponent<Rigidbody2D>().velocity;
+        // Converts radians to degrees; velocity (0,-1) gives -90, and the extra 180 turns the
+        // sprite to point along its flight.
+        float angle = Mathf.Atan2(v.y, v.x) * 57.29578f;
+        transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
+        transform.Rotate(new Vector3(0, 0, 180));
+        StartCoroutine(CheckOut());
+    }
+
+    void Update()
+    {
+    }
+
+    private void OnDestroy() // prüft ob alle Projektile aufgebraucht sind und beendet dann den Zug des Feindes
+    {
+        Projektil.momentanAktiv--;
+        // A missing Kampfsystem object, e.g. while the scene unloads, is caught so destruction
+        // still completes.
+        try
+        {
+            if (Projektil.momentanAktiv == 0)
+            {
+                GameObject.FindGameObjectWithTag("Kampfsystem").GetComponent<Battle>().EndEnemyTurn();
+            }
+        }
+        catch (System.NullReferenceException e)
+        {
+            e.ToString();
+        }
+    }
+
+    public virtual void OnBecameInvisible() // lässt Projektil nach einer halben Sekunde verschwinden, wenn es nicht mehr zu sehen ist
+    {
+        Destroy(gameObject, 0.5f);
+    }
+
+    IEnumerator CheckOut()
+    {
+        while (true)
+        {
+            // Checked every 1.2 s, not every frame.
+            if (transform.position.y < -6)
+            {
+                Destroy(gameObject, 0.5f);
+            }
+            yield return new WaitForSeconds(1.2f);
+        }
+    }
+}
