@@ -2,6 +2,13 @@ using System.Collections;
 using UnityEngine;
 public class UrsprungsProjektil : MonoBehaviour
 {
+    /// <summary>
+    /// The kind from Konstanten; beams count their kinds apart, from STRAHLNORMAL on.
+    /// </summary>
+    public int art;
+    public bool strahl;
+    public float schaden;
+
     public virtual void Start()
     {
         // Each projectile raises the shared counter here and lowers it in OnDestroy; the enemy
@@ -18,6 +25,24 @@ public class UrsprungsProjektil : MonoBehaviour
 
     void Update()
     {
+    }
+
+    // Trifft den Spieler mit der Wirkung seiner Art; ein Projektil ist danach weg, ein Strahl bleibt
+    public virtual void OnCollisionEnter2D(Collision2D collision)
+    {
+        if (!collision.gameObject.tag.Equals("Player") || (!strahl && art == Konstanten.WARN_HAT))
+            return;
+        Verhalten player = collision.gameObject.GetComponent<Verhalten>();
+        if (strahl ? art == Konstanten.STRAHLDUNKEL : art == Konstanten.DUNKEL)
+            player.DoomDamage((int)schaden);
+        else if (strahl && art >= Konstanten.WASSERSTRAHL)
+            player.Slowing();
+        else if (!strahl && art == Konstanten.DOT)
+            player.SetDot(schaden);
+        else
+            player.Damage(schaden);
+        if (!strahl)
+            Destroy(gameObject);
     }
 
     private void OnDestroy() // prüft ob alle Projektile aufgebraucht sind und beendet dann den Zug des Feindes

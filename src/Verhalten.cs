@@ -485,7 +485,7 @@ public class Verhalten : MonoBehaviour
         lifesteal = int.Parse(Lesen.LesenShop()[1]) * 0.1f;
         immune += int.Parse(Lesen.LesenShop()[1]) * 0.2f;
         talent2 = int.Parse(Lesen.LesenShop()[2]);
-        if (Lesen.LesenShop()[9] == "1") // Ultimate Blobs
+        if (Lesen.LesenShop()[10] == "1") // Ultimate UA
         {
             ult2Talent_active = true;
             ult2_charges += 3; // 10 Charges möglich
@@ -509,7 +509,7 @@ public class Verhalten : MonoBehaviour
         else if (talent2 == 1)
         {
             damageMult = 1;
-            noHit = false;
+            noHit = true;
         }
     }
 
