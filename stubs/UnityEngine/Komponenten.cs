@@ -20,7 +20,7 @@ namespace UnityEngine
     public class Collision2D
     {
         public Collider2D collider;
-        public GameObject gameObject => collider.gameObject;
+        public GameObject gameObject => collider.go;
     }
 
     public class Sprite : Object { }

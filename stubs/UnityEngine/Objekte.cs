@@ -119,6 +119,8 @@ namespace UnityEngine
 
         public T GetComponent<T>() { Lebt(); foreach (Component c in components) if (c is T t && !c.destroyed) return t; return default; }
 
+        public T[] GetComponents<T>() => components.FindAll(c => c is T && !c.destroyed).ConvertAll(c => (T)(object)c).ToArray();
+
         public T GetComponentInChildren<T>()
         {
             T t = GetComponent<T>();
