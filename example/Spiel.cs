@@ -41,6 +41,16 @@ public static class Spiel
     /// <summary>Carries out one command and returns what it says where it does nothing.</summary>
     public static string Befehl(string zeile)
     {
+        int ladungen = Motor.ladungen;
+        string antwort = Ausfuehren(zeile);
+        // Eine neu geladene Szene läuft an, bevor der Bildschirm sie zeigt
+        if (Motor.ladungen != ladungen)
+            Motor.Laufen(0.05f);
+        return antwort;
+    }
+
+    static string Ausfuehren(string zeile)
+    {
         string[] teile = zeile.Trim().Split(' ', StringSplitOptions.RemoveEmptyEntries);
         if (teile.Length == 0)
             return "";
@@ -69,10 +79,7 @@ public static class Spiel
                     return "";
                 case "warte": Motor.Laufen(Zahl(teile[1])); return "";
                 case "szene":
-                    if (!Motor.Lade(teile[1]))
-                        return "Unbekannte Szene: " + teile[1];
-                    Motor.Laufen(0.05f);
-                    return "";
+                    return Motor.Lade(teile[1]) ? "" : "Unbekannte Szene: " + teile[1];
             }
         }
         catch (Exception e) when (e is IndexOutOfRangeException || e is FormatException)

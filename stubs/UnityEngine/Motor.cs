@@ -13,7 +13,7 @@ namespace UnityEngine
         public const float FRAME = 1f / 60f;
         /// <summary>Game time: the scaled seconds since the program started.</summary>
         public static float spielzeit;
-        public static int frames;
+        public static int frames, ladungen;
         public static string szene;
         /// <summary>Half width and half height of the camera's field round (0, 0).</summary>
         public static float sichtX = 9.6f, sichtY = 5.4f;
@@ -69,6 +69,7 @@ namespace UnityEngine
             foreach (GameObject go in objekte.ToArray()) Vernichte(go, false);
             objekte.Clear(); skripte.Clear(); routinen.Clear(); aufrufe.Clear(); zerstoeren.Clear(); paare.Clear();
             szene = namen[ziel];
+            ladungen++;
             laden = true;
             try { bau(); }
             finally { laden = false; }
@@ -201,7 +202,7 @@ namespace UnityEngine
             for (Type t = quelle.GetType(); t != typeof(Component) && t != null; t = t.BaseType)
                 foreach (FieldInfo f in t.GetFields(ALLE))
                 {
-                    if (f.IsNotSerialized || f.IsLiteral || f.IsInitOnly || (!f.IsPublic && t.Assembly != typeof(Motor).Assembly)) continue;
+                    if ((f.Attributes & FieldAttributes.NotSerialized) != 0 || f.IsLiteral || f.IsInitOnly || (!f.IsPublic && t.Assembly != typeof(Motor).Assembly)) continue;
                     object wert = f.GetValue(quelle);
                     if (wert is Object o && karte.TryGetValue(o, out Object neu)) wert = neu;
                     else if (wert is Array feld)
