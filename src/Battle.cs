@@ -189,11 +189,19 @@ public class Battle : MonoBehaviour
 
         // The next blob explosion starts from 40 × damageMult.
         currentBlobDamage = (int)(40 * player.damageMult);
+        // A turn in which no enemy fires (a roll or a round that matches no pattern) ends after 5 s.
+        Invoke("LeererZug", 5f);
     }
 
+    void LeererZug()
+    {
+        if (Projektil.momentanAktiv == 0)
+            EndEnemyTurn();
+    }
 
     public void EndEnemyTurn()
     {
+        CancelInvoke("LeererZug");
         GetComponent<Buttons>().SpawnHealthCircle(false);
         ResourceScript.healingCircle.transform.localScale = new Vector3(1.6f, 1.6f, 1f);
         player.MoeveBack();

@@ -213,6 +213,8 @@ namespace UnityEngine
         public void StopCoroutine(string methode) { foreach (Coroutine c in Motor.routinen) if (c.besitzer == (object)this && c.methode == methode) c.fertig = true; }
         public void StopAllCoroutines() { foreach (Coroutine c in Motor.routinen) if (c.besitzer == (object)this) c.fertig = true; }
 
+        public void CancelInvoke(string methode) => Motor.aufrufe.RemoveAll(a => a.skript == (object)this && a.methode == methode);
+
         public void Invoke(string methode, float zeit) =>
             Motor.aufrufe.Add(new Motor.Aufruf { zeit = Motor.spielzeit + zeit, skript = this, methode = methode });
     }
