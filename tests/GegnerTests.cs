@@ -24,3 +24,85 @@ public class GegnerTests
         }
     }
 }
+
+public class WutTests
+{
+    [Fact]
+    public void DerLetzteFuelltAufOderWirdStaerker()
+    {
+        Hilfe.Starte("8,8\n");
+        Hilfe.Gegner[1].SetHP(300);
+        string b = Spielzug.Schlage(1, 100);
+        Assert.Contains("Gegner 2 HeavyBandit 650/650 (verloren 0.00, ausstehend 0.00), Wut", b);
+
+        Hilfe.Starte("11,10\n");
+        Hilfe.Gegner[0].SetHP(300);
+        Assert.Contains("MoraenenGeneral 900/900 (verloren 0.00, ausstehend 0.00), Wut", Spielzug.Schlage(2, 100));
+        Assert.Equal(1.33f, Hilfe.Gegner[0].schadenMult);
+
+        Hilfe.Starte("10,10\n");
+        Hilfe.Gegner[1].SetHP(200);
+        Assert.Contains("MoraenenPeasant 350/500 (verloren 0.30, ausstehend 0.00), Wut", Spielzug.Schlage(1, 100));
+
+        Hilfe.Starte("3,2\n");
+        Spielzug.Schlage(2, 100);
+        Assert.True(Hilfe.Gegner[0].rage);
+        Motor.Laufen(2.5f);
+        Assert.False(Hilfe.Zu("Panzer"));
+        Assert.True(Hilfe.BisSpielerZug());
+        Hilfe.Gegner[0].SetHP(900);
+        Spiel.Befehl("klick Angriff");
+        Assert.Contains("Eisbaer 750/900", Hilfe.B("gegner 1"));
+    }
+
+    [Fact]
+    public void ImZugWirktDieWut()
+    {
+        Hilfe.Starte("4,2\n");
+        Spielzug.Schlage(2, 100);
+        Motor.Laufen(1.1f);
+        Assert.Equal(1120, Hilfe.Gegner[0].GetHP());
+
+        Hilfe.Starte("10\n");
+        Hilfe.Gegner[0].SetHP(400);
+        Spiel.Befehl("klick Schild");
+        Assert.Equal(400 - 79, Hilfe.Gegner[0].GetHP());
+
+        Hilfe.Starte("6,5\n");
+        Assert.False(Hilfe.Gegner[0].transform.Find("tear").gameObject.activeSelf);
+        Spielzug.Schlage(2, 100);
+        Motor.Laufen(1.1f);
+        Assert.True(Hilfe.Gegner[0].transform.Find("tear").gameObject.activeSelf);
+        Assert.Equal(1.2f, Hilfe.Gegner[0].schadenMult);
+
+        Hilfe.Starte("5,5\n");
+        Spielzug.Schlage(1, 100);
+        Motor.Laufen(1.1f);
+        Assert.Equal(new Color(.8f, .5f, .5f), Hilfe.Gegner[0].GetComponent<SpriteRenderer>().color);
+        Assert.True(Hilfe.BisSpielerZug());
+        Hilfe.KeineFehler();
+    }
+}
+
+public class TodTests
+{
+    [Fact]
+    public void GegnerBei0ZittertVerblasstUndVerlaesstDenKampf()
+    {
+        Hilfe.Starte("2,2\n");
+        GegnerVerhalten gegner = Hilfe.Gegner[0];
+        GameObject balken = gegner.Healthbar;
+        float x = gegner.transform.position.x;
+        string b = Spielzug.Schlage(1, 100);
+        Assert.Contains("Gegner 1 Seerobbe ohne Balken", b);
+        Assert.Contains("verblasst 0.89, stirbt", b);
+        Assert.Contains("Gegner 2 Seerobbe 700/700 (verloren 0.00, ausstehend 0.00)", b);
+        Assert.Equal("TOD", gegner.tag);
+        Assert.False(balken);
+        Assert.Single(Hilfe.Kampf.gegner);
+        Motor.Laufen(0.05f);
+        Assert.NotEqual(x, gegner.transform.position.x);
+        Motor.Laufen(2f);
+        Assert.False(gegner.gameObject.activeSelf);
+    }
+}
