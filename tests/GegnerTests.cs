@@ -106,3 +106,105 @@ public class TodTests
         Assert.False(gegner.gameObject.activeSelf);
     }
 }
+
+public class BossTests
+{
+    static bool BisShopPortal(float sekunden)
+    {
+        for (int i = 0; i < sekunden * 60 && !Hilfe.Zu("ShopPortal"); i++)
+            Motor.Frame();
+        return Hilfe.Zu("ShopPortal") && Lesen.LesenKampf()[0] == "14";
+    }
+
+    static int[] Arten() => Motor.Objekte.Select(go => go.GetComponent<UrsprungsProjektil>()).Where(p => p != null && !p.strahl)
+        .Select(p => p.art).Distinct().OrderBy(a => a).ToArray();
+
+    [Fact]
+    public void MoraeneSpieltBossmusikHatEineZweiteFormUndGreiftSterbendAn()
+    {
+        Hilfe.Starte("12\n2\n");
+        string b = Spiel.Bildschirm();
+        Assert.Contains("Es spielt: Boss-Musik", b);
+        Assert.DoesNotContain("Kampf-Musik", b);
+        Spielzug.Schlage(1, 200);
+        Assert.True(Hilfe.BisSpielerZug(60));
+        Spielzug.Schlage(1, 100);
+        Assert.Equal(1200, Hilfe.Gegner[0].GetHP());
+        Assert.Equal("UltraMoraene", Hilfe.Gegner[0].GetComponent<Animator>().letzterTrigger);
+        Assert.True(Hilfe.BisSpielerZug(60));
+        Spielzug.Schlage(1, 100);
+        Assert.False(Hilfe.Gegner[0].GetComponent<PolygonCollider2D>().enabled);
+        Motor.Laufen(1f);
+        Assert.Contains(4, Arten());
+        Assert.True(BisShopPortal(20));
+        Hilfe.KeineFehler();
+    }
+
+    [Fact]
+    public void TutorialGegnerBehaeltDieKampfmusikWechseltDiePhasenUndGreiftSterbendAn()
+    {
+        Hilfe.Starte("1\n2\n");
+        Assert.Contains("Es spielt: Kampf-Musik", Spiel.Bildschirm());
+        float[] leben = { 1200, 900, 600, 300 };
+        int[][] arten = { new[] { 0 }, new[] { 1 }, new[] { 3 }, new[] { 0, 3 } };
+        for (int phase = 0; phase < 4; phase++)
+        {
+            Spielzug.Schlage(1, leben[phase] + 120);
+            Motor.Laufen(2.5f);
+            Assert.Equal(arten[phase], Arten());
+            Assert.True(Hilfe.BisSpielerZug(60));
+        }
+        Spielzug.Schlage(1, 100);
+        Motor.Laufen(0.5f);
+        Assert.Equal(new[] { 0, 1 }, Arten());
+        Assert.True(BisShopPortal(20));
+    }
+
+    [Fact]
+    public void ProsciuttoRuftHelferZaehltRunterUndSprengtSich()
+    {
+        Hilfe.Starte("13\n2\n");
+        Spielzug.Schlage(1, 3000);
+        Motor.Laufen(1.1f);
+        Assert.Equal("AngriffStart_1", Hilfe.Gegner[0].GetComponent<Animator>().letzterTrigger);
+        Assert.True(Hilfe.BisSpielerZug(60));
+        Spielzug.Schlage(1, 1000);
+        Motor.Laufen(1.1f);
+        Assert.Equal(new[] { "Prosciutto", "HeavyBandit", "HeavyBandit" }, Hilfe.Gegner.Select(g => g.name.Replace("(Clone)", "")));
+        Assert.True(Hilfe.BisSpielerZug(60));
+        Spielzug.Schlage(1, 100);
+        Assert.Equal(1, Hilfe.Gegner[0].GetHP());
+        Motor.Laufen(4.2f);
+        Assert.True(Spiel.Bildschirm().Contains("Prosciutto/Countdown: 41"), Spiel.Bildschirm());
+        Assert.True(BisShopPortal(10));
+        Assert.Empty(Motor.Objekte.Where(go => go.tag == "Projektil"));
+    }
+
+    [Fact]
+    public void GeistErscheintNachFuenfSekundenUndOeffnetBesiegtDenShop()
+    {
+        Hilfe.Starte("9\n2\n");
+        Assert.Contains("Ghost 1300/1300 (verloren 0.00, ausstehend 0.00), unsichtbar", Spiel.Bildschirm());
+        Motor.Laufen(5f);
+        Assert.DoesNotContain("unsichtbar", Spiel.Bildschirm());
+        Spielzug.Schlage(1, 100);
+        Assert.True(Hilfe.Zu("ShopPortal"));
+    }
+
+    [Fact]
+    public void DummyStirbtNieUndVoidBossOeffnetSofortDenShop()
+    {
+        Hilfe.Starte("0\n2\n");
+        Assert.Empty(Lesen.LesenKampf());
+        Spielzug.Schlage(1, 50);
+        Assert.Equal(1, Hilfe.Gegner[0].GetHP());
+        Motor.Laufen(1.1f);
+        GameObject schuss = Motor.Objekte.Single(go => go.tag == "Projektil");
+        Assert.NotNull(schuss.transform.Find("Info(Clone)"));
+        Assert.True(Hilfe.BisSpielerZug());
+
+        Hilfe.Starte("14\n2\n");
+        Assert.True(BisShopPortal(0.1f));
+        Assert.Empty(Hilfe.Gegner);
+    }
+}
