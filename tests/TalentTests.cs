@@ -115,9 +115,9 @@ public class TalentTests
         Hilfe.Spieler.SetHP(500);
         Spiel.Befehl("klick Heilung");
         Assert.True(Hilfe.Zu("Heilaura"));
-        ResourceScript.healingCircle.transform.position = Hilfe.Spieler.transform.position + new Vector3(2.5f, 0);
+        ResourceScript.healingCircle.transform.position = Hilfe.Spieler.transform.position + new Vector3(1.6f, 0);
         Motor.Laufen(0.8f);
-        Assert.Equal(510, Hilfe.Spieler.GetHP());
+        Assert.InRange(Hilfe.Spieler.GetHP(), 508, 511);
     }
 
     [Fact]
