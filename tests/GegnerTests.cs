@@ -177,7 +177,7 @@ public class BossTests
         Motor.Laufen(4.2f);
         Assert.True(Spiel.Bildschirm().Contains("Prosciutto/Countdown: 41"), Spiel.Bildschirm());
         Assert.True(BisShopPortal(10));
-        Assert.Empty(Motor.Objekte.Where(go => go.tag == "Projektil"));
+        Assert.DoesNotContain(Motor.Objekte, go => go.tag == "Projektil");
     }
 
     [Fact]
