@@ -120,6 +120,41 @@ public class KampfTests
     }
 
     [Fact]
+    public void ProjektileFliegenIhreBahn()
+    {
+        Hilfe.Starte("0\n");
+        Projektil projektil = Hilfe.Kampf.resourceManager.faehigkeiten;
+        Rigidbody2D abpraller = projektil.SpawnKollisionen(new Vector2(-7, 3), new Vector2(-6, 0), 1);
+        Motor.Laufen(0.5f);
+        Assert.True(abpraller.velocity.x > 0);
+        projektil.SpawnKollisionen(new Vector2(-7, 3), new Vector2(-6, 0), 0);
+        Motor.Laufen(0.5f);
+        Assert.Single(Motor.Objekte, go => go.tag == "Projektil");
+
+        Rigidbody2D verfolger = projektil.Spawn(Konstanten.VERFOLGUNG, new Vector2(-1, 3), new Vector2(0, 3));
+        Motor.Laufen(0.55f);
+        Assert.True(verfolger.velocity.y > 0);
+        Motor.Laufen(2.5f);
+        Assert.False(verfolger);
+        Assert.Equal(970, Hilfe.Spieler.GetHP());
+
+        Rigidbody2D strahl = projektil.SpawnStrahl(Konstanten.STRAHLNORMAL, 30f, Hilfe.Spieler.transform.position, 1f, 0.5f);
+        Motor.Laufen(0.4f);
+        Assert.Equal(970, Hilfe.Spieler.GetHP());
+        Assert.Equal(30f, strahl.transform.eulerAngles.z, 3);
+        Motor.Laufen(0.2f);
+        Assert.Equal(930, Hilfe.Spieler.GetHP());
+        Motor.Laufen(1f);
+        Assert.False(strahl);
+
+        Rigidbody2D hut = projektil.SpawnHatCircle(false, 2f, 4f, 4f, new Vector2(-4, 3), 3f, true, 4f, 2f);
+        Motor.Laufen(1.5f);
+        Assert.Equal(1.5f, ((Vector2)hut.transform.position - new Vector2(-4, 3)).magnitude, 1);
+        Motor.Laufen(1.6f);
+        Assert.False(hut);
+    }
+
+    [Fact]
     public void SpielerWeichtAusWirdVonWaendenGehaltenUndKehrtNachDemZugZurueck()
     {
         Hilfe.Starte("7,5\n");
