@@ -174,7 +174,7 @@ public static class Spiel
         int nr = 1;
         foreach (GegnerVerhalten g in alle.Select(go => go.GetComponent<GegnerVerhalten>()).Where(g => g != null))
         {
-            string hp = g.Healthbar != null && g.Healthbar ? g.Healthbar.GetComponentInChildren<Text>().text
+            string hp = g.Healthbar ? g.Healthbar.GetComponentInChildren<Text>().text
                 + Balken(g.Healthbar.transform.Find("LostBar").GetComponent<Image>(), g.Healthbar.transform.Find("DotBar").GetComponent<Image>()) : "ohne Balken";
             float fade = g.GetComponent<SpriteRenderer>().material.GetFloat("_Fade");
             b.AppendLine("Gegner " + nr++ + " " + g.name.Replace("(Clone)", "") + " " + hp + (g.rage ? ", Wut" : "")
