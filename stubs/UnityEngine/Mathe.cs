@@ -100,7 +100,8 @@ namespace UnityEngine
 
     public static class Debug
     {
-        public static void Log(object nachricht) => Motor.log.Add("" + nachricht);
+        /// <summary>The host shows only the exceptions, so a message goes nowhere.</summary>
+        public static void Log(object nachricht) { }
     }
 
     public static class Application

@@ -17,7 +17,7 @@ namespace UnityEngine
         public static string szene;
         /// <summary>Half width and half height of the camera's field round (0, 0).</summary>
         public static float sichtX = 9.6f, sichtY = 5.4f;
-        public static List<string> fehler = new List<string>(), log = new List<string>();
+        public static List<string> fehler = new List<string>();
 
         internal static bool laden, vorlagen, escape;
         internal static string ladeZiel;
