@@ -189,7 +189,7 @@ public static class Szenen
         portal.Mit<SpriteRenderer>();
         portal.Mit<CapsuleCollider2D>().enabled = false;
         portal.Mit<PortalScript>();
-        GameObject shopPortal = Objekt("ShopPortal", null, 5, -0.5f, 1.2f, 2f, aktiv: false);
+        GameObject shopPortal = Objekt("ShopPortal", null, 5, 3.3f, 1.2f, 2f, aktiv: false);
         shopPortal.Mit<SpriteRenderer>();
         shopPortal.Mit<BoxCollider2D>();
         shopPortal.Mit<ShopPortal>();

@@ -5,6 +5,7 @@ public class PauseScreenScript : MonoBehaviour
     public void Continue()
     {
         gameObject.SetActive(false);
+        GameObject.FindGameObjectWithTag("Player").GetComponent<Verhalten>().ult2_disabled = false;
     }
 
     public void Quit()

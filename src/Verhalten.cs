@@ -690,7 +690,8 @@ public class Verhalten : MonoBehaviour
     {
         ult2_charges -= 0.33f;
         ult2_active = false;
-        // Unlike Ultimate2Stopp, this leaves the ultimate disabled with no timed reset.
+        // Unlike Ultimate2Stopp, there is no timed reset: the ultimate stays disabled until the pause
+        // screen closes (Escape or Continue).
         ult2_disabled = true;
         timerSlider.gameObject.SetActive(false);
         StartCoroutine(TimeScript.Normalize(0.05f));

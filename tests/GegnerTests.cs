@@ -189,6 +189,11 @@ public class BossTests
         Assert.DoesNotContain("unsichtbar", Spiel.Bildschirm());
         Spielzug.Schlage(1, 100);
         Assert.True(Hilfe.Zu("ShopPortal"));
+        // Both portals open; walking into the portal leads to the next fight, not to the shop
+        Motor.Laufen(1.7f);
+        Hilfe.B("halte rechts 2.2");
+        Assert.Contains("Gegner 1 Seerobbe", Hilfe.B("warte 4"));
+        Assert.Equal("2", Hilfe.Datei("Kaempfe.txt"));
     }
 
     [Fact]

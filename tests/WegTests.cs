@@ -40,11 +40,12 @@ public class WegTests
         Spielzug.Schlage(1, 100);
         Motor.Laufen(15f);
         string b = Spiel.Bildschirm();
-        Assert.Contains("ShopPortal bei (5.00, -0.50)", b);
+        Assert.Contains("ShopPortal bei (5.00, 3.30)", b);
         Assert.DoesNotContain("WallMitte", b);
         Assert.Contains("Barriere (verblasst", b);
         Assert.Equal("14\n2", Hilfe.Datei("Kaempfe.txt"));
-        Laufe("rechts", 2.2f);
+        Laufe("hoch", 0.7f);
+        Laufe("rechts", 2f);
         Assert.Contains("=== Shop", Hilfe.B("warte 4"));
 
         Spiel.Befehl("szene KampfSzene");
@@ -140,7 +141,8 @@ public class WegTests
         Assert.Contains("Knöpfe: Continue \"Weiter\", Quit \"Beenden\"", Spiel.Bildschirm());
         Hilfe.B("klick Continue");
         Assert.Equal(1f, Time.timeScale);
-        Assert.True(Hilfe.Spieler.ult2_disabled);
+        Motor.Laufen(0.6f);
+        Assert.Contains("Zeit x0.5", Laufe("leertaste", 0.5f));
         Hilfe.B("taste esc");
         Assert.Contains("=== MenuInfo", Hilfe.B("klick Quit"));
     }
