@@ -11,8 +11,11 @@ namespace UnityEngine
     public static class Motor
     {
         public const float FRAME = 1f / 60f;
-        /// <summary>Game time: the scaled seconds since the program started.</summary>
-        public static float spielzeit;
+        /// <summary>Game time: the scaled seconds since the program started. Summed in double, and a wait
+        /// counts as over on the frame that reaches it to within a microsecond, so that how long the program
+        /// has run shifts no wait by a frame.</summary>
+        public static double spielzeit;
+        const double GENAU = 1e-6;
         public static int frames, ladungen;
         public static string szene;
         /// <summary>Half width and half height of the camera's field round (0, 0).</summary>
@@ -34,7 +37,7 @@ namespace UnityEngine
 
         internal class Aufruf
         {
-            public float zeit;
+            public double zeit;
             public MonoBehaviour skript;
             public string methode;
             public Object ziel;
@@ -94,7 +97,7 @@ namespace UnityEngine
             Routinen(false);
             foreach (Aufruf a in aufrufe.ToArray())
             {
-                if (a.zeit > spielzeit) continue;
+                if (a.zeit > spielzeit + GENAU) continue;
                 aufrufe.Remove(a);
                 if (a.ziel is object) zerstoeren.Add(a.ziel);
                 else if (!a.skript.destroyed)
@@ -285,7 +288,7 @@ namespace UnityEngine
             {
                 if (c.fertig || c.endeDesFrames != endeDesFrames) continue;
                 if (c.besitzer.destroyed || !c.besitzer.go.activeInHierarchy) { c.fertig = true; continue; }
-                if (endeDesFrames || (frames >= c.abFrame && spielzeit >= c.bis)) Schritt(c);
+                if (endeDesFrames || (frames >= c.abFrame && spielzeit + GENAU >= c.bis)) Schritt(c);
             }
         }
 

@@ -196,7 +196,7 @@ namespace UnityEngine
         internal IEnumerator routine;
         internal MonoBehaviour besitzer;
         internal string methode;
-        internal float bis;
+        internal double bis;
         internal int abFrame;
         internal bool endeDesFrames, fertig;
     }
