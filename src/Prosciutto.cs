@@ -290,9 +290,9 @@ public class Prosciutto : BossVerhalten
             // real second.
             float countDowm = Mathf.Round(42 - timer);
             detonationText.SetText(countDowm + "");
-            // Once timer reaches 4, every 0.1 s tick removes 1 HP and checks for death, so the
-            // boss dies as soon as its HP runs out.
-            if(timer >= 4f)
+            // Once the countdown reaches 0, every 0.1 s tick removes 1 HP and checks for death, so
+            // the boss dies as soon as its HP runs out.
+            if(timer >= 42f)
             {
                 unsterblich = false;
                 Damage(1);

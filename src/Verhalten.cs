@@ -60,6 +60,7 @@ public class Verhalten : MonoBehaviour
     private Text text;
     public Slider timerSlider;
     private float absorbierungSchaden;
+    private int slows;
 
     private void Start()
     {
@@ -347,7 +348,7 @@ public class Verhalten : MonoBehaviour
                 // DoT never kills: life is held at 1.
                 SetHP(1);
                 lostBar.color = new Color(255, 255, 255);
-                StopCoroutine(DamageOverTime(amount));
+                break;
             }
             yield return new WaitForSeconds(tickrate * dotMaenge);
         }
@@ -424,7 +425,7 @@ public class Verhalten : MonoBehaviour
                 GetComponent<ParticleSystem>().Emit(30);
                 ResourceScript.healingCircle.SetActive(false);
                 StopCoroutine(Healing_F1());
-                StopCoroutine(Healing_F2());
+                StopCoroutine("Healing_F2");
                 break;
             }
 
@@ -630,26 +631,28 @@ public class Verhalten : MonoBehaviour
     }
 
     /// <summary>
-    /// Each call slows by 1 for 2.5 s; NormalizePlayerSpeed sets a fixed 5, overriding any slow
-    /// still running.
+    /// Each call slows by 1 for 2.5 s; NormalizePlayerSpeed sets 5 less the slows still running.
     /// </summary>
     public IEnumerator SlowingProcess()
     {
         speed -= 1f;
+        slows++;
         yield return new WaitForSeconds(2.5f);
         speed += 1f;
+        slows--;
         GetComponent<ParticleSystem>().Stop();
     }
 
     private IEnumerator IFrames()
     {
-        // After a hit, immune stays 0 for 0.175 s, then returns to 1; hits in that window do not
-        // restart it.
+        // After a hit, immune stays 0 for 0.175 s, then returns to its value before (a talent may
+        // have raised it); hits in that window do not restart it.
         if (immune != 0)
         {
+            float vorher = immune;
             immune = 0;
             yield return new WaitForSeconds(0.175f);
-            immune = 1;
+            immune = vorher;
         }
     }
 
@@ -706,7 +709,7 @@ public class Verhalten : MonoBehaviour
             speed -= 0.5f;
             yield return new WaitForSeconds(0.05f);
         }
-        speed = 5.0f;
+        speed = 5.0f - slows;
     }
 
     public IEnumerator DisableUlt2() 

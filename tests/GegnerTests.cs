@@ -174,9 +174,13 @@ public class BossTests
         Assert.True(Hilfe.BisSpielerZug(60));
         Spielzug.Schlage(1, 100);
         Assert.Equal(1, Hilfe.Gegner[0].GetHP());
+        Hilfe.Spieler.immune = 0;
         Motor.Laufen(4.2f);
         Assert.True(Spiel.Bildschirm().Contains("Prosciutto/Countdown: 41"), Spiel.Bildschirm());
-        Assert.True(BisShopPortal(10));
+        // It goes off when the countdown ends, not before
+        Assert.False(BisShopPortal(38));
+        Assert.Matches("Prosciutto/Countdown: 3\\b", Spiel.Bildschirm());
+        Assert.True(BisShopPortal(5));
         Assert.DoesNotContain(Motor.Objekte, go => go.tag == "Projektil");
     }
 

@@ -117,6 +117,16 @@ public class KampfTests
         Motor.Laufen(1f);
         Assert.Equal(0, Projektil.momentanAktiv);
         Hilfe.KeineFehler();
+
+        // A DoT that brings the player to 2 HP stops at 1 HP; a heal then holds
+        Hilfe.Starte("0\n");
+        Hilfe.Spieler.SetHP(20);
+        Hilfe.Spieler.SetDot(100);
+        Motor.Laufen(3f);
+        Assert.Equal(1, Hilfe.Spieler.GetHP());
+        Hilfe.Spieler.Heal(100);
+        Motor.Laufen(1f);
+        Assert.Equal(101, Hilfe.Spieler.GetHP());
     }
 
     [Fact]
@@ -192,6 +202,16 @@ public class KampfTests
         Assert.True(Time.timeScale > 0.5f && Time.timeScale < 1f);
         Motor.Laufen(1f);
         Assert.Equal(1f, Time.timeScale);
+        Assert.Equal(5f, Hilfe.Spieler.speed);
+
+        // Slowed as the time slow ends: the slow outlasts it, then the speed is 5 again
+        Hilfe.Starte("7,5\n");
+        Hilfe.B("klick Schild");
+        Hilfe.Spieler.Slowing();
+        Hilfe.B("halte leertaste 0.5");
+        Motor.Laufen(1f);
+        Assert.Equal(4f, Hilfe.Spieler.speed);
+        Motor.Laufen(2f);
         Assert.Equal(5f, Hilfe.Spieler.speed);
     }
 }

@@ -20,6 +20,11 @@ public class TalentTests
         Spiel.Befehl("klick Angriff");
         Spiel.Befehl("gegner 1");
         Assert.Equal(512, Hilfe.Spieler.GetHP());
+        // and takes a fifth more from every hit, not only the first
+        Hilfe.Spieler.Damage(100);
+        Motor.Laufen(0.2f);
+        Hilfe.Spieler.Damage(100);
+        Assert.Equal(512 - 240, Hilfe.Spieler.GetHP());
     }
 
     [Fact]
