@@ -38,8 +38,8 @@ public class AufloesenScript : MonoBehaviour
     }
 
     /// <summary>
-    /// A positive multiplier fades out and deactivates; zero or a negative one fades in until _Fade
-    /// is capped at 1 and the object stays active.
+    /// A positive multiplier fades out and deactivates; a negative one fades in until _Fade is
+    /// capped at 1 and the object stays active; zero leaves the fade where it is.
     /// </summary>
     public IEnumerator DeathAnimation(float start, float fadeMultiplikator)
     {

@@ -36,7 +36,7 @@ public class BlobSpawnScript : MonoBehaviour
     {
         while (true)
         {
-            Instantiate(Blob, new Vector3(Random.Range(-6.3f, -1.5f), Random.Range(-3.5f, 1f), 0), Quaternion.identity, ResourceScript.objectContainer);
+            currentBlob = Instantiate(Blob, new Vector3(Random.Range(-6.3f, -1.5f), Random.Range(-3.5f, 1f), 0), Quaternion.identity, ResourceScript.objectContainer);
             yield return new WaitForSeconds(7.5f);
         }
     }
@@ -51,13 +51,13 @@ public class BlobSpawnScript : MonoBehaviour
             rng = 10 * rngAusgleich * (1f / ((blobAnzahl + 1) * 0.5f));
             if (Random.Range(0f, 100f) > rng)
             {
-                Instantiate(Blob, new Vector3(Random.Range(-6.3f, -1.5f), Random.Range(-3.5f, 1f), 0), Quaternion.identity, ResourceScript.objectContainer);
+                currentBlob = Instantiate(Blob, new Vector3(Random.Range(-6.3f, -1.5f), Random.Range(-3.5f, 1f), 0), Quaternion.identity, ResourceScript.objectContainer);
                 rngAusgleich++;
                 blobAnzahl++;
             }
             else
             {
-                Instantiate(UltraBlob, new Vector3(Random.Range(-6.3f, -1.5f), Random.Range(-3.5f, 1f), 0), Quaternion.identity);
+                currentBlob = Instantiate(UltraBlob, new Vector3(Random.Range(-6.3f, -1.5f), Random.Range(-3.5f, 1f), 0), Quaternion.identity);
                 blobAnzahl++;
                 // After an ultra blob the chance drops to zero, so the next spawn is always
                 // normal.

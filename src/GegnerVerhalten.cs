@@ -164,7 +164,10 @@ public abstract class GegnerVerhalten : MonoBehaviour
                 // Stops once the pending pool is used up, so a tick never deals more than was
                 // stored with SetDot.
                 if (dot < 0)
+                {
+                    dot = 0;
                     break;
+                }
 
                 Dotdamage(4);
             }
@@ -173,7 +176,7 @@ public abstract class GegnerVerhalten : MonoBehaviour
                 dot = 0;
                 DamageText.AufsteigenAusloesen();
                 SetHP(1);
-                StopCoroutine(DamageOverTime(damage));
+                StopCoroutine("DamageOverTime");
             }
             yield return new WaitForSeconds(0.023f);
         }

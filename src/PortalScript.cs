@@ -42,7 +42,10 @@ public class PortalScript : MonoBehaviour
             // X reaches zero first, after about 227 steps (3.4 / 0.015), and then build index 1
             // loads.
             if (scaleY <= 0f || scaleX <= 0f)
+            {
                 SceneManager.LoadScene(1);
+                yield break;
+            }
                            
 
             // Each step pulls the player up to 1 unit toward the portal centre.

@@ -377,9 +377,8 @@ public class Projektil : ScriptableObject
         bool clockwise = true;
         float rng = Random.Range(0f, 10f);
         if (rng > 5) { clockwise = false; }
-        // The loop never ends, even after the beam is gone. The check below only skips the write
-        // to a destroyed beam.
-        while (true)
+        // The loop ends once the beam is gone.
+        while (strahl)
         {
             // Only in move 2 is rng re-rolled, when rounds is a whole multiple of frequency, so
             // every 50 steps. Move 1 keeps its first direction forever.

@@ -100,8 +100,9 @@ public class SchadenTextScript : MonoBehaviour
 
    public void AufsteigenAusloesen()
    {
-      StopCoroutine(Aufsteigen());
-      StartCoroutine(Aufsteigen());
+      StopCoroutine("Aufsteigen");
+      Destroy(duplikate);
+      StartCoroutine("Aufsteigen");
    }
 
    public void Anfixieren(Transform parenta)

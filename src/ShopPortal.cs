@@ -39,7 +39,10 @@ public class ShopPortal : MonoBehaviour
             // As with the level portal, X reaches zero first after about 227 steps, and then build
             // index 2 loads.
             if (scaleY <= 0f || scaleX <= 0f)
+            {
                 SceneManager.LoadScene(2);
+                yield break;
+            }
 
             playerTrans.position = Vector3.MoveTowards(playerTrans.position, transform.position, 1f);
             scaleX -= 0.015f;

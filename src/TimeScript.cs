@@ -19,7 +19,7 @@ public class TimeScript : MonoBehaviour
     public static IEnumerator Normalize(float speed)
     {
         float timeScaleAbweichung = (1 - Time.timeScale) / 10;
-        float fixedScaleAbweichung = (0.02f - ResourceScript.fixedTimeScale) / 10;
+        float fixedScaleAbweichung = (ResourceScript.fixedTimeScale - Time.fixedDeltaTime) / 10;
         float weightAbweichung = (ResourceScript.postProcessingVolume.weight) / 10;
 
         
