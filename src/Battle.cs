@@ -101,7 +101,7 @@ public class Battle : MonoBehaviour
             else if (gegner[a].GetComponent<PolygonCollider2D>())
                 gegner[a].GetComponent<PolygonCollider2D>().enabled = truth;
 
-            gegner[a].GetComponentInChildren<Pfeil>().DENABLE(truth);    
+            gegner[a].GetComponentInChildren<Pfeil>().Anzeigen(truth);    
         }
     }
 
@@ -204,7 +204,7 @@ public class Battle : MonoBehaviour
         CancelInvoke("LeererZug");
         GetComponent<Buttons>().SpawnHealthCircle(false);
         ResourceScript.healingCircle.transform.localScale = new Vector3(1.6f, 1.6f, 1f);
-        player.MoeveBack();
+        player.MoveBack();
         EndBlob();
         for (int a = 0; a < gegner.Length; a++)
         {

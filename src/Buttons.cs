@@ -9,7 +9,7 @@ using UnityEngine.SceneManagement;
 /// </summary>
 public class Buttons : MonoBehaviour
 {
-    private Battle battleu;
+    private Battle battle;
     public GameObject bashButton;
     public GameObject infectButton;
     public GameObject healingButton;
@@ -27,7 +27,7 @@ public class Buttons : MonoBehaviour
     #region Unity Methoden
     private void Start()
     {
-        battleu = this.GetComponent<Battle>();
+        battle = this.GetComponent<Battle>();
     }
     #endregion
 
@@ -36,8 +36,8 @@ public class Buttons : MonoBehaviour
     {
         ButtonVisibility(false);
         attackbar.SetActive(false);
-        battleu.besh = true;
-        battleu.Select(true);
+        battle.besh = true;
+        battle.Select(true);
         Besh();
     }
     /// <summary>
@@ -49,8 +49,8 @@ public class Buttons : MonoBehaviour
         AbklingzeitInfekt = 3;
         ButtonVisibility(false);
         attackbar.SetActive(false);
-        battleu.Select(true);
-        battleu.infect = true;
+        battle.Select(true);
+        battle.infect = true;
         Infect();
     }
 
@@ -60,33 +60,33 @@ public class Buttons : MonoBehaviour
     {
         // Reset runs before the turn ends so no selection state from an earlier action carries
         // into the heal.
-        battleu.Reset();
+        battle.Reset();
         AbklingzeitHealing = 4;
         ButtonVisibility(false);
         attackbar.SetActive(false);
-        battleu.EndPlayerTurn();
+        battle.EndPlayerTurn();
         SpawnHealthCircle(true);
         if(Lesen.LesenShop()[6]=="1")
-            battleu.Healing_F1();
+            battle.Healing_F1();
         // Places the healing circle at a random spot inside a fixed region on the left side of the
         // screen.
         ResourceScript.healingCircle.transform.position = new Vector3(Random.Range(-6.3f, -1.5f), Random.Range(-3.5f, 1), 0);
     }
     public void ShieldButton()
     {
-        battleu.Reset();
+        battle.Reset();
         AbklingzeitShield = 4;
         // The absorb stays active until the shield cooldown reaches 0, where ButtonVisibility
         // clears it again.
-        battleu.SetAbsorb(200);
+        battle.SetAbsorb(200);
         // When shop slot 9 is not "0", the shield costs no turn: the buttons stay visible and the
         // player acts again.
         if (Lesen.LesenShop()[9] == "0")
         {
             ButtonVisibility(false);
             attackbar.SetActive(false);
-            battleu.EndPlayerTurn();
-            battleu.InfektTick();
+            battle.EndPlayerTurn();
+            battle.InfektTick();
         }
     }
     #endregion
@@ -114,7 +114,7 @@ public class Buttons : MonoBehaviour
             {
                 // Shield cooldown has run out, so the absorb granted by ShieldButton is removed
                 // here.
-                battleu.SetAbsorb(0);
+                battle.SetAbsorb(0);
                 shieldButton.GetComponent<Button>().interactable = true;
                 shieldButton.GetComponentInChildren<TMP_Text>().text = "";
             }
@@ -145,11 +145,11 @@ public class Buttons : MonoBehaviour
     #region Kampflogiken
     public void Besh()
     {
-            battleu.AddDamage(120, 0);
+            battle.AddDamage(120, 0);
     }
     public void Infect()
     {
-            battleu.AddDamage(0, 240);
+            battle.AddDamage(0, 240);
     }
     public void ActivateUltimateButton(int schlagzahl, float damageMult)
     {
@@ -163,7 +163,7 @@ public class Buttons : MonoBehaviour
         GetComponent<Battle>().ultraSchlag = true;
         ButtonVisibility(false);
         attackbar.SetActive(false);
-        battleu.Select(true);
+        battle.Select(true);
     }
     public void Ultimate1_End()
     {
@@ -177,7 +177,7 @@ public class Buttons : MonoBehaviour
         // (b == false) does not tick.
         if (b)
         {
-            battleu.InfektTick();
+            battle.InfektTick();
         }
         if (Lesen.LesenShop()[7] == "1")
         {

@@ -44,7 +44,7 @@ public class Pfeil : MonoBehaviour
     /// <summary>
     /// Showing starts a bob loop, and hiding stops every running loop.
     /// </summary>
-    public void DENABLE(bool truth) {
+    public void Anzeigen(bool truth) {
         if (!truth){StopAllCoroutines(); }
         else{StartCoroutine(Up());}
         GetComponent<SpriteRenderer>().enabled = truth;

@@ -474,30 +474,30 @@ public class Projektil : ScriptableObject
         return projektil1;
     }
 
-    public IEnumerator SpawnHatBlumenCircleCoroutine(int wieOft, float abstand, Vector2 ursprung, float moveSpeed, float height, float width, float lifetime, bool isShriking, float maxSize, float minSize)
+    public IEnumerator SpawnHatBlumenCircleCoroutine(int wieOft, float abstand, Vector2 ursprung, float moveSpeed, float height, float width, float lifetime, bool isShrinking, float maxSize, float minSize)
     {
         momentanAktiv += 1;
         for (int i = 0; i < wieOft; i++)
         {
             // The warning copy comes first and the real one 0.5 s later, so one cycle takes 0.5 +
             // abstand.
-            SpawnHatBlumenCircle(true, moveSpeed, height, width, ursprung, lifetime, isShriking, maxSize, minSize);
+            SpawnHatBlumenCircle(true, moveSpeed, height, width, ursprung, lifetime, isShrinking, maxSize, minSize);
             yield return new WaitForSeconds(0.5f);
-            SpawnHatBlumenCircle(false, moveSpeed, height, width, ursprung, lifetime, isShriking, maxSize, minSize);
+            SpawnHatBlumenCircle(false, moveSpeed, height, width, ursprung, lifetime, isShrinking, maxSize, minSize);
             if (i == wieOft - 1)
                 momentanAktiv -= 1;
             yield return new WaitForSeconds(abstand);
         }
     }
 
-    public IEnumerator SpawnHatCircleCoroutine(int wieOft, float abstand, Vector2 ursprung, float moveSpeed, float height, float width, float lifetime, bool isShriking, float maxSize, float minSize)
+    public IEnumerator SpawnHatCircleCoroutine(int wieOft, float abstand, Vector2 ursprung, float moveSpeed, float height, float width, float lifetime, bool isShrinking, float maxSize, float minSize)
     {
         momentanAktiv += 1;
         for (int i = 0; i < wieOft; i++)
         {
-            SpawnHatCircle(true, moveSpeed, height, width, ursprung, lifetime, isShriking, maxSize, minSize);
+            SpawnHatCircle(true, moveSpeed, height, width, ursprung, lifetime, isShrinking, maxSize, minSize);
             yield return new WaitForSeconds(0.5f);
-            SpawnHatCircle(false, moveSpeed, height, width, ursprung, lifetime, isShriking, maxSize, minSize);
+            SpawnHatCircle(false, moveSpeed, height, width, ursprung, lifetime, isShrinking, maxSize, minSize);
             if (i == wieOft - 1)
                 momentanAktiv -= 1;
             yield return new WaitForSeconds(abstand);
@@ -522,14 +522,14 @@ public class Projektil : ScriptableObject
         return projektil1;
     }
 
-    public IEnumerator SpawnHatHorizontalEKGCoroutine(int wieOft, float abstand, Vector2 ursprung, float moveSpeed, float height, float width, float lifetime, bool isShriking, float maxSize, float minSize)
+    public IEnumerator SpawnHatHorizontalEKGCoroutine(int wieOft, float abstand, Vector2 ursprung, float moveSpeed, float height, float width, float lifetime, bool isShrinking, float maxSize, float minSize)
     {
         momentanAktiv += 1;
         for (int i = 0; i < wieOft; i++)
         {
-            SpawnHatHorizontalEKG(true, moveSpeed, height, width, ursprung, lifetime, isShriking, maxSize, minSize);
+            SpawnHatHorizontalEKG(true, moveSpeed, height, width, ursprung, lifetime, isShrinking, maxSize, minSize);
             yield return new WaitForSeconds(0.5f);
-            SpawnHatHorizontalEKG(false, moveSpeed, height, width, ursprung, lifetime, isShriking, maxSize, minSize);
+            SpawnHatHorizontalEKG(false, moveSpeed, height, width, ursprung, lifetime, isShrinking, maxSize, minSize);
             if (i == wieOft - 1)
                 momentanAktiv -= 1;
             yield return new WaitForSeconds(abstand);
@@ -544,14 +544,14 @@ public class Projektil : ScriptableObject
         projektil1.GetComponent<Hat_Projektilscript>().StartVEKG(moveSpeed, height, width, ursprung, lifetime, isShrinking, maxSize, minSize);
         return projektil1;
     }
-    public IEnumerator SpawnHatVertikalEKGCoroutine(int wieOft, float abstand, Vector2 ursprung, float moveSpeed, float height, float width, float lifetime, bool isShriking, float maxSize, float minSize)
+    public IEnumerator SpawnHatVertikalEKGCoroutine(int wieOft, float abstand, Vector2 ursprung, float moveSpeed, float height, float width, float lifetime, bool isShrinking, float maxSize, float minSize)
     {
         momentanAktiv += 1;
         for (int i = 0; i < wieOft; i++)
         {
-            SpawnHatVertikalEKG(true, moveSpeed, height, width, ursprung, lifetime, isShriking, maxSize, minSize);
+            SpawnHatVertikalEKG(true, moveSpeed, height, width, ursprung, lifetime, isShrinking, maxSize, minSize);
             yield return new WaitForSeconds(0.5f);
-            SpawnHatVertikalEKG(false, moveSpeed, height, width, ursprung, lifetime, isShriking, maxSize, minSize);
+            SpawnHatVertikalEKG(false, moveSpeed, height, width, ursprung, lifetime, isShrinking, maxSize, minSize);
             if (i == wieOft - 1)
                 momentanAktiv -= 1;
             yield return new WaitForSeconds(abstand);
@@ -784,9 +784,9 @@ public class Projektil : ScriptableObject
     public IEnumerator Bomb(int projektilArt, Vector2 boomPoint, float speed, float anzahl, float abstand, Rigidbody2D bomb, float waitTime)
     {
         momentanAktiv += 1;
-        bool issypds = false;
+        bool explodiert = false;
         yield return new WaitForSeconds(waitTime);
-        while (issypds == false)
+        while (explodiert == false)
         {
             // If the bomb is gone before it reaches boomPoint, the counter is still taken off and
             // nothing bursts.
@@ -794,10 +794,10 @@ public class Projektil : ScriptableObject
             // The position is polled only every 0.1 s, so the bomb can pass boomPoint.x before it
             // is caught. The burst still starts at boomPoint, not at where the bomb is. The bomb
             // is deactivated here, not destroyed.
-            if (bomb.transform.position.x <= boomPoint.x && issypds == false)
+            if (bomb.transform.position.x <= boomPoint.x && explodiert == false)
             {
                 bomb.gameObject.SetActive(false);
-                issypds = true;
+                explodiert = true;
             }
             yield return new WaitForSeconds(0.1f);
         }

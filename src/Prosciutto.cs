@@ -16,7 +16,7 @@ public class Prosciutto : BossVerhalten
     /// <summary>
     /// Guards the one-time summon of two helpers on entering phase two.
     /// </summary>
-    private bool summPoss = true;
+    private bool summonPossible = true;
 
     public override void Start()
     {
@@ -66,12 +66,12 @@ public class Prosciutto : BossVerhalten
         {
             animator.SetTrigger("AngriffStart_2");
 
-            if (summPoss)
+            if (summonPossible)
             {
                 animator.SetBool("Phase_2", true);
                 resourceManager.GetGegnerLibrary().SpawnEnemyAutomatic(8);
                 resourceManager.GetGegnerLibrary().SpawnEnemyAutomatic(8);
-                summPoss = false;
+                summonPossible = false;
             }
             
             if (round == 1)
@@ -288,8 +288,8 @@ public class Prosciutto : BossVerhalten
             timer += 0.1f;
             // The text counts down from 42 in 0.1 s steps, so the shown value drops by one each
             // real second.
-            float countDowm = Mathf.Round(42 - timer);
-            detonationText.SetText(countDowm + "");
+            float countdown = Mathf.Round(42 - timer);
+            detonationText.SetText(countdown + "");
             // Once the countdown reaches 0, every 0.1 s tick removes 1 HP and checks for death, so
             // the boss dies as soon as its HP runs out.
             if(timer >= 42f)

@@ -22,9 +22,9 @@ public class ResourceManager : ScriptableObject
     /// <summary>
     /// This overload follows the given transform.
     /// </summary>
-    public SchadenTextScript CreateDamagePopup(Transform parenta)
+    public SchadenTextScript CreateDamagePopup(Transform parent)
     {
-        return Instantiate(schadenText, parenta.position, Quaternion.identity, parenta).GetComponent<SchadenTextScript>();
+        return Instantiate(schadenText, parent.position, Quaternion.identity, parent).GetComponent<SchadenTextScript>();
     }
 
     public Projektil GetFaehigkeiten()

@@ -105,9 +105,9 @@ public class SchadenTextScript : MonoBehaviour
       StartCoroutine("Aufsteigen");
    }
 
-   public void Anfixieren(Transform parenta)
+   public void Anfixieren(Transform parent)
    {
-        StartCoroutine(Anheften(parenta));
+        StartCoroutine(Anheften(parent));
    }
 
    public void DoomDamage()
@@ -140,12 +140,12 @@ public class SchadenTextScript : MonoBehaviour
         transform.position = startPosition;
     }
 
-   public IEnumerator Anheften(Transform parenta)
+   public IEnumerator Anheften(Transform parent)
    {
         while (true)
         {
             // This loop never ends. It keeps the start 0.66 above and 0.1 left of the target.
-            SetStartPosition(parenta.position + new Vector3(-0.1f, 0.66f, 0));
+            SetStartPosition(parent.position + new Vector3(-0.1f, 0.66f, 0));
             yield return new WaitForSeconds(0.016f);
         }
    }

@@ -8,7 +8,7 @@ public class Soldat : GegnerVerhalten
 {
     Vector2 schussposition;
     public int allies;
-    float rng;
+    float vorzeichen;
 
     /// <summary>
     /// Static, so all soldiers share the last attack and count; two soldiers in a row never repeat
@@ -39,16 +39,15 @@ public class Soldat : GegnerVerhalten
         }
         else
         {
-            // This local rng picks the pattern; the field this.rng is a separate roll that only
-            // chooses the sign of direction.
+            // rng picks the pattern; a separate roll chooses vorzeichen, the sign of the direction.
             float rng = Random.Range(0f, 10f);
             if (Random.Range(0f, 10f) > 5)
             {
-                this.rng = -1f;
+                vorzeichen = -1f;
             }
             else
             {
-                this.rng = 1f;
+                vorzeichen = 1f;
             }
             // If the rolled pattern matches the last one, control falls to the next branch, ending
             // at pattern 4.
@@ -56,15 +55,15 @@ public class Soldat : GegnerVerhalten
             {
                 attack = 1;
                 Kollisions_Projektilscript.lifetime = 9;
-                faehigkeiten.SpawnKollisionen(new Vector2(-3, 0), new Vector2(0, 5 * this.rng), 3);
-                faehigkeiten.SpawnKollisionen(new Vector2(-7, 0), new Vector2(0, 5 * this.rng), 3);
+                faehigkeiten.SpawnKollisionen(new Vector2(-3, 0), new Vector2(0, 5 * vorzeichen), 3);
+                faehigkeiten.SpawnKollisionen(new Vector2(-7, 0), new Vector2(0, 5 * vorzeichen), 3);
             }
             else if (rng < 5f && attack != 2)
             {
                 attack = 2;
                 Kollisions_Projektilscript.lifetime = 9;
-                faehigkeiten.SpawnKollisionen(new Vector2(0, .7f), new Vector2(9 * this.rng, 0), 4);
-                faehigkeiten.SpawnKollisionen(new Vector2(0, -3.3f), new Vector2(9 * this.rng, 0), 4);
+                faehigkeiten.SpawnKollisionen(new Vector2(0, .7f), new Vector2(9 * vorzeichen, 0), 4);
+                faehigkeiten.SpawnKollisionen(new Vector2(0, -3.3f), new Vector2(9 * vorzeichen, 0), 4);
             }
             else if (rng < 7.5f && attack != 3)
             {

@@ -514,7 +514,7 @@ public class Verhalten : MonoBehaviour
         }
     }
 
-    public void MoeveBack()
+    public void MoveBack()
     {
         if (!kampfVorbei)
         {
