@@ -279,7 +279,7 @@ public class Battle : MonoBehaviour
         // The damage is split over three pulses 0.3 s apart (30 gives 10 each). Blob damage never
         // kills: an enemy at or below the pulse is left at 1 HP, and each pulse also sets a
         // damage-over-time of half the pulse.
-        damage = (int)(damage / 3);
+        damage = damage / 3;
         for (int i=0; i<3; i++){
             GegnerVerhalten gegner;
             int n;
@@ -294,7 +294,7 @@ public class Battle : MonoBehaviour
                 {
                     gegner.SetHP(1f);
                 }
-                this.gegner[n].GetComponent<GegnerVerhalten>().SetDot((int) (damage/2));
+                this.gegner[n].GetComponent<GegnerVerhalten>().SetDot(damage/2);
             }
             yield return new WaitForSeconds(.3f);
         }   

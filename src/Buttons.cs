@@ -108,7 +108,7 @@ public class Buttons : MonoBehaviour
             if (AbklingzeitShield != 0)
             {
                 shieldButton.GetComponent<Button>().interactable = false;
-                shieldButton.GetComponentInChildren<TMP_Text>().text = "" + AbklingzeitShield; ;
+                shieldButton.GetComponentInChildren<TMP_Text>().text = "" + AbklingzeitShield;
             }
             else
             {

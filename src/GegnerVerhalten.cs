@@ -136,7 +136,7 @@ public abstract class GegnerVerhalten : MonoBehaviour
         lostBar.fillAmount = (maxHP - life) / maxHP;
         text.text = life + "/" + maxHP;
 
-        battleComponents.LifeSteal((int)amount);
+        battleComponents.LifeSteal(amount);
         DamageText.DotSchadenVermerken();
 
         CheckDead();
@@ -258,14 +258,12 @@ public abstract class GegnerVerhalten : MonoBehaviour
         float fade = 0.9f;
 
         //zitter Animation
-        float richtung = 1;
         // Runs the shake in parallel; StopAllCoroutines at the end of the fade also ends it.
         StartCoroutine(DeathAnimationExtension());
 
         while (true) 
         {
             fade -= 0.0075f;
-            richtung = richtung * -1;
 
             if (fade > 0)
                 renderer.material.SetFloat("_Fade", fade);

@@ -42,7 +42,7 @@ public class Ghost : GegnerVerhalten
         if (GetHP() <= 0)
         {
             // Calls GetEnemies before the portal spawns and both objects are destroyed.
-            battleComponents.GetComponent<Battle>().GetEnemies();
+            battleComponents.GetEnemies();
             Talente.SpawnShopPortal();
             // The health bar is a separate object, so it has to be destroyed along with the enemy.
             Destroy(Healthbar.gameObject);

@@ -117,7 +117,7 @@ public class Projektil : ScriptableObject
         {
             // It starts at y 17, above the spawn points used elsewhere. It falls at
             // geschwindigkeit and drifts left up to 4 * geschwindigkeit / 6.
-            Spawn(projektilArt, new Vector2(Random.Range(-1f, 2), 17), new Vector2(Random.Range(0, -4f) * geschwindigkeit / 6f, - geschwindigkeit)); ;
+            Spawn(projektilArt, new Vector2(Random.Range(-1f, 2), 17), new Vector2(Random.Range(0, -4f) * geschwindigkeit / 6f, - geschwindigkeit));
             if (i == wieOft - 1)
                 momentanAktiv -= 1;
             yield return new WaitForSeconds(abstand);
@@ -178,9 +178,9 @@ public class Projektil : ScriptableObject
         {
             for (int j = 0; j < 3; j++)
             {
-                Transform nummer = Spawn(projektilArt, ursprung, new Vector2(-8f, 5f - j * 5)).transform;
+                Transform scatter = Spawn(projektilArt, ursprung, new Vector2(-8f, 5f - j * 5)).transform;
                 // The scale is set absolutely to 6 and z becomes 0, not multiplied.
-                nummer.localScale = new Vector3(6, 6);
+                scatter.localScale = new Vector3(6, 6);
             }
             if (i == wieOft - 1)
                 momentanAktiv -= 1;
@@ -704,7 +704,7 @@ public class Projektil : ScriptableObject
             // Kind 5 is paired with a kind 8 from the same point at 1.2 times the speed, so it
             // runs ahead along the same line.
             Spawn(8, ursprung, richtung * 1.2f);
-            return Spawn(projektilArt, ursprung, richtung); ; }
+            return Spawn(projektilArt, ursprung, richtung); }
         return Spawn(projektilArt, ursprung, richtung);
     }
     public Rigidbody2D SpawnProjektilToPlayer(int projektilArt, Vector2 ursprung, int anzahlKollisionen, Vector2 localScale)

@@ -33,6 +33,6 @@ public class Seerobbe : GegnerVerhalten
     public override void SpawnLifeBar(Vector2 position)
     {
         // Ignores the passed position and anchors the bar below this foe.
-        base.SpawnLifeBar(transform.position + new Vector3(0f, -0.53f, 0f)); ;
+        base.SpawnLifeBar(transform.position + new Vector3(0f, -0.53f, 0f));
     }
 }

@@ -9,7 +9,7 @@ public class TutorialDummy : GegnerVerhalten
         base.Start();
         transform.position += new Vector3(-2.33f, 0, 0);
         Healthbar.transform.position = transform.position + new Vector3(0, -0.4f, 0);
-        DamageText.GetComponent<SchadenTextScript>().SetStartPosition(transform.position);
+        DamageText.SetStartPosition(transform.position);
         // Cannot die, so the tutorial cannot end by damage.
         unsterblich = true;
 
@@ -25,6 +25,6 @@ public class TutorialDummy : GegnerVerhalten
 
     public void Anheften(Rigidbody2D rigid)
     {
-        GameObject icon = Instantiate(info_3, transform.position + new Vector3(0, .5f), Quaternion.identity, rigid.transform);
+        Instantiate(info_3, transform.position + new Vector3(0, .5f), Quaternion.identity, rigid.transform);
     }
 }

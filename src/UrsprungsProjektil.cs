@@ -57,9 +57,8 @@ public class UrsprungsProjektil : MonoBehaviour
                 GameObject.FindGameObjectWithTag("Kampfsystem").GetComponent<Battle>().EndEnemyTurn();
             }
         }
-        catch (System.NullReferenceException e)
+        catch (System.NullReferenceException)
         {
-            e.ToString();
         }
     }
 

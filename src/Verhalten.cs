@@ -81,8 +81,8 @@ public class Verhalten : MonoBehaviour
         resourceManager = GameObject.FindGameObjectWithTag("Kampfsystem").GetComponent<Battle>().GetResourceManager();
 
         // One popup is created once, attached to the player and reused for every damage number.
-        DamageText = resourceManager.CreateDamagePopup(transform.position); //1
-        DamageText.Anfixieren(transform); //2
+        DamageText = resourceManager.CreateDamagePopup(transform.position);
+        DamageText.Anfixieren(transform);
         DamageText.SetScale(1f);
 
         SetTalents();
@@ -182,7 +182,7 @@ public class Verhalten : MonoBehaviour
         UpdateBar();
         UpdateDotBar();
         animator.SetTrigger("GetHit");
-        DamageText.OefterSchadenVermerken((int)amount); //3
+        DamageText.OefterSchadenVermerken((int)amount);
         StartCoroutine(IFrames());
         CheckDead();
     }
@@ -191,7 +191,7 @@ public class Verhalten : MonoBehaviour
     {
         life -= amount;
         UpdateBar();
-        DamageText.OefterSchadenVermerken((int)amount);
+        DamageText.OefterSchadenVermerken(amount);
         CheckDead();
     }
 
