@@ -44,7 +44,7 @@ public class CapoDelfin : GegnerVerhalten
             }
             else if (RandomGenerator < 0.5f)
             {
-                StartCoroutine(faehigkeiten.SpawnSpinningStrahl(2, 1, 0, new Vector2(-3.5f, -1.5f), 10f));
+                StartCoroutine(faehigkeiten.SpawnSpinningStrahl(Konstanten.WASSERSTRAHL, 1, 0, new Vector2(-3.5f, -1.5f), 10f));
                 StartCoroutine(faehigkeiten.SpawnNormalHatCoroutine(schussposition, 0.5f, 15, 1.2f, 0.8f));
             }
             else if (RandomGenerator < 0.75f)

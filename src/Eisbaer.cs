@@ -21,9 +21,9 @@ public class Eisbaer : GegnerVerhalten
         if (RandomGenerator < 0.4f)
         {
             if (rage)
-                StartCoroutine(faehigkeiten.SpawnStrahlVerfolgungCoroutine(4, 10, 1, 0.2f, 2.3f, schussposition));
+                StartCoroutine(faehigkeiten.SpawnStrahlVerfolgungCoroutine(Konstanten.WASSERSTRAHLWITHOUTGUN, 10, 1, 0.2f, 2.3f, schussposition));
             else
-                StartCoroutine(faehigkeiten.SpawnStrahlVerfolgungCoroutine(4, 5, 2, 0.2f, 1f, schussposition));
+                StartCoroutine(faehigkeiten.SpawnStrahlVerfolgungCoroutine(Konstanten.WASSERSTRAHLWITHOUTGUN, 5, 2, 0.2f, 1f, schussposition));
         }
         else
         {

@@ -19,21 +19,21 @@ public class Ghost : GegnerVerhalten
     {
         if (GetHP() > maxHP * 0.8)
         {
-            StartCoroutine(faehigkeiten.SpawnCoroutine(0, 10, 0.5f, schussposition, 6f));
-            StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(0, 3, 1, schussposition));
-            StartCoroutine(faehigkeiten.SpawnCoroutine(0, 5, 1, schussposition, 6f));
+            StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.NORMAL, 10, 0.5f, schussposition, 6f));
+            StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.NORMAL, 3, 1, schussposition));
+            StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.NORMAL, 5, 1, schussposition, 6f));
         }
         else if (GetHP() > maxHP * 0.6)
         {
-            StartCoroutine(faehigkeiten.SpawnCoroutine(1, 20, 0.3f, schussposition, 6f));
+            StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.DOT, 20, 0.3f, schussposition, 6f));
         }
         else if (GetHP() > maxHP * 0.4)
         {
-            StartCoroutine(faehigkeiten.SpawnCoroutine(2, 10, 0.5f, schussposition, 5f));
+            StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.KOLLISION, 10, 0.5f, schussposition, 5f));
         }
         else if (GetHP() > maxHP * 0)
         {
-            StartCoroutine(faehigkeiten.SpawnCoroutine(3, 6, 1, schussposition, new Vector2(20, 40)));
+            StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.VERFOLGUNG, 6, 1, schussposition, new Vector2(20, 40)));
         }
         
     }

@@ -8,16 +8,16 @@ public class HeavyBandit : GegnerVerhalten
     {
         if (Random.Range(0f, 1f) < 0.5f)
         {
-            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(0, 5, 0.7f, transform.position, 0));
+            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.NORMAL, 5, 0.7f, transform.position, 0));
         }
         else
         {
-            StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(0, 7, 0.75f, transform.position));
+            StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.NORMAL, 7, 0.75f, transform.position));
         }
             
         if (rage)
         {
-            StartCoroutine(faehigkeiten.SpawnCoroutine(3, 4, 1.25f, transform.position, 1));
+            StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.VERFOLGUNG, 4, 1.25f, transform.position, 1));
         }
     }
 

@@ -39,19 +39,19 @@ public class Leutnant : GegnerVerhalten
             // apart.
             if (battleComponents.GetEnemies() == 1)
             {
-                StartCoroutine(Bomb(2, 0, 3.5f + speedboost, 3));
-                StartCoroutine(Bomb(2, 0, 3.5f + speedboost, 3));
+                StartCoroutine(Bomb(Konstanten.KOLLISION, 0, 3.5f + speedboost, 3));
+                StartCoroutine(Bomb(Konstanten.KOLLISION, 0, 3.5f + speedboost, 3));
             }
             else
             {
-                StartCoroutine(Bomb(2, 0, 3.5f + speedboost, 3));
-                StartCoroutine(Bomb(2, 3f, 3.5f + speedboost, 3));
-                StartCoroutine(Bomb(2, 6, 3.5f + speedboost, 3));
+                StartCoroutine(Bomb(Konstanten.KOLLISION, 0, 3.5f + speedboost, 3));
+                StartCoroutine(Bomb(Konstanten.KOLLISION, 3f, 3.5f + speedboost, 3));
+                StartCoroutine(Bomb(Konstanten.KOLLISION, 6, 3.5f + speedboost, 3));
             }
         }
         else if (RandomGenerator < 6f)
         {
-            StartCoroutine(faehigkeiten.SpawnCoroutine(6, 6, 0.7f, schussposition, 5f));
+            StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.VERFOLGUNG_MISSLE, 6, 0.7f, schussposition, 5f));
         }
         else if (RandomGenerator < 8)
         {
@@ -59,10 +59,10 @@ public class Leutnant : GegnerVerhalten
         }
         else
         {
-            StartCoroutine(Bomb(2, 0, 5.5f + speedboost, 1));
-            StartCoroutine(Bomb(2, 1.5f, 5.5f + speedboost, 1));
-            StartCoroutine(Bomb(2, 3f, 5.5f + speedboost, 1));
-            StartCoroutine(Bomb(2, 4.5f, 5.5f + speedboost, 1));
+            StartCoroutine(Bomb(Konstanten.KOLLISION, 0, 5.5f + speedboost, 1));
+            StartCoroutine(Bomb(Konstanten.KOLLISION, 1.5f, 5.5f + speedboost, 1));
+            StartCoroutine(Bomb(Konstanten.KOLLISION, 3f, 5.5f + speedboost, 1));
+            StartCoroutine(Bomb(Konstanten.KOLLISION, 4.5f, 5.5f + speedboost, 1));
         }
     }
 
@@ -70,7 +70,7 @@ public class Leutnant : GegnerVerhalten
     {
         for(int i=0; i<anzahl_rounds; i++)
         {
-            StartCoroutine(faehigkeiten.SpawnEverywhereCoroutine(6, anzahl, 0f));
+            StartCoroutine(faehigkeiten.SpawnEverywhereCoroutine(Konstanten.VERFOLGUNG_MISSLE, anzahl, 0f));
             yield return new WaitForSeconds(abstand);
         }
     }
@@ -79,7 +79,7 @@ public class Leutnant : GegnerVerhalten
     {
         for (int i = 0; i < anzahl_rounds; i++)
         {
-            StartCoroutine(faehigkeiten.SpawnCoroutine(6, anzahl, abstand, schussposition, 5f));
+            StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.VERFOLGUNG_MISSLE, anzahl, abstand, schussposition, 5f));
             yield return new WaitForSeconds(abstand_rounds);
         }
     }
@@ -95,7 +95,7 @@ public class Leutnant : GegnerVerhalten
         float RandomY = Random.Range(-2.7f, 2.7f);
 
         Rigidbody2D projektil = faehigkeiten.SpawnFett(projektilArt, new Vector2(0f, RandomY), new Vector2(-speed, 0f));
-        StartCoroutine(faehigkeiten.Bomb(0, new Vector2(RandomX, RandomY), speed, anzahl, 0.2f, projektil, 0));
+        StartCoroutine(faehigkeiten.Bomb(Konstanten.NORMAL, new Vector2(RandomX, RandomY), speed, anzahl, 0.2f, projektil, 0));
     }
 
     public override void SpawnLifeBar(Vector2 position)

@@ -53,7 +53,7 @@ public class Moraene : BossVerhalten
                     if (rng >= 4)
                     {
                         MoraenenStrahlObenAnfang("MoraenenStrahlObenRandom");
-                        StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(1, 6, 1.33f, schussposition, 0, new Vector2(2f, 2f), 0.5f, 1.45f));
+                        StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.DOT, 6, 1.33f, schussposition, 0, new Vector2(2f, 2f), 0.5f, 1.45f));
                     } else if(rng >= 3)
                     {
                         MoraenenStrahlNormal();
@@ -125,47 +125,47 @@ public class Moraene : BossVerhalten
     }
     public override void LetzterAngriff()
     {
-        StartCoroutine(faehigkeiten.SpawnStrahlVerfolgungCoroutine(1, 2, 3f, 0.4f, 1.2f, schussposition));
-        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(4, 16, 0.6f, schussposition));
-        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(4, 9, 0.7f, schussposition + new Vector2 (5f, 2f)));
-        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(4, 6, 1f, schussposition + new Vector2(5f, -2f)));
+        StartCoroutine(faehigkeiten.SpawnStrahlVerfolgungCoroutine(Konstanten.STRAHLDUNKEL, 2, 3f, 0.4f, 1.2f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.DUNKEL, 16, 0.6f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.DUNKEL, 9, 0.7f, schussposition + new Vector2 (5f, 2f)));
+        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.DUNKEL, 6, 1f, schussposition + new Vector2(5f, -2f)));
     }
 
     public void MoraenenProjektile()
     {
-        StartCoroutine(faehigkeiten.SpawnCoroutine(1, 30, 0.2f, schussposition, 6.5f));
-        StartCoroutine(faehigkeiten.SpawnCoroutine(1, 28, 0.25f, schussposition, 6.5f));
-        StartCoroutine(faehigkeiten.SpawnScatterCoroutine(1, 2, 4f, schussposition));
-        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(1, 4, 1.5f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.DOT, 30, 0.2f, schussposition, 6.5f));
+        StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.DOT, 28, 0.25f, schussposition, 6.5f));
+        StartCoroutine(faehigkeiten.SpawnScatterCoroutine(Konstanten.DOT, 2, 4f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.DOT, 4, 1.5f, schussposition));
     }
 
     public void MoraenenProjektileAusschluss()
     {
-        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(1, 13, 0.5f, schussposition));
-        StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(1, 4, 1.5f, schussposition, 0, new Vector2(1f, 1f), 0.5f, 1.1f));
+        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.DOT, 13, 0.5f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.DOT, 4, 1.5f, schussposition, 0, new Vector2(1f, 1f), 0.5f, 1.1f));
     }
 
     public void MoraenenProjektileFett()
     {
-        StartCoroutine(faehigkeiten.SpawnCoroutine(1, 30, 0.2f, schussposition, 6.5f));
-        StartCoroutine(faehigkeiten.SpawnCoroutine(1, 30, 0.2f, schussposition, 6.5f));
-        StartCoroutine(faehigkeiten.SpawnFetterScatterCoroutine(1, 3, 3f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.DOT, 30, 0.2f, schussposition, 6.5f));
+        StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.DOT, 30, 0.2f, schussposition, 6.5f));
+        StartCoroutine(faehigkeiten.SpawnFetterScatterCoroutine(Konstanten.DOT, 3, 3f, schussposition));
     }
     public void MoraenenProjektileOben()
     {
         // Every delayed follow-up lowers Projektil.momentanAktiv by one, balancing the increase
         // made by the matching Anfang method when it was scheduled.
         Projektil.momentanAktiv -= 1;
-        StartCoroutine(faehigkeiten.SpawnCoroutineOben(1, 30, 0.2f, 5f));
-        StartCoroutine(faehigkeiten.SpawnCoroutineOben(1, 30, 0.25f, 5f));
-        StartCoroutine(faehigkeiten.SpawnCoroutineOben(1, 12, 0.3f , 5f));
+        StartCoroutine(faehigkeiten.SpawnCoroutineOben(Konstanten.DOT, 30, 0.2f, 5f));
+        StartCoroutine(faehigkeiten.SpawnCoroutineOben(Konstanten.DOT, 30, 0.25f, 5f));
+        StartCoroutine(faehigkeiten.SpawnCoroutineOben(Konstanten.DOT, 12, 0.3f , 5f));
     }
 
     public void MoraenenProjektileObenAnfang(string methodenname)
     {
-        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(1, 30, 0.1f, schussposition, new Vector2 (-8f, 8f)));
-        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(1, 30, 0.1f, schussposition, new Vector2(-8f, 8f)));
-        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(1, 30, 0.1f, schussposition, new Vector2(-8f, 8f)));
+        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(Konstanten.DOT, 30, 0.1f, schussposition, new Vector2 (-8f, 8f)));
+        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(Konstanten.DOT, 30, 0.1f, schussposition, new Vector2(-8f, 8f)));
+        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(Konstanten.DOT, 30, 0.1f, schussposition, new Vector2(-8f, 8f)));
         // Raised before the delayed follow-up is scheduled and lowered by it four seconds later;
         // the method name passed in must decrement once.
         Projektil.momentanAktiv += 1;
@@ -175,42 +175,42 @@ public class Moraene : BossVerhalten
     public void MoraenenStrahlNormal()
     {
 
-        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(0, 6, 0f, 0f, -50f, 15f , 1.5f, schussposition));
-        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(0, 6, 0f, 2f, -40f, 15f , 1.5f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(Konstanten.STRAHLNORMAL, 6, 0f, 0f, -50f, 15f , 1.5f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(Konstanten.STRAHLNORMAL, 6, 0f, 2f, -40f, 15f , 1.5f, schussposition));
         if (Random.Range(0f,10f) < 5f)
         {
-            StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(0, 6, 0f, 4f, -40f, 15f, 1.5f, schussposition));
+            StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(Konstanten.STRAHLNORMAL, 6, 0f, 4f, -40f, 15f, 1.5f, schussposition));
         }
         else
         {
-            StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(0, 6, 0f, 4f, -50f, 15f, 1.5f, schussposition));
+            StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(Konstanten.STRAHLNORMAL, 6, 0f, 4f, -50f, 15f, 1.5f, schussposition));
         }
 
     }
 
     public void MoraenenStrahlVerfolgung(float menge)
     {
-        StartCoroutine(faehigkeiten.SpawnStrahlVerfolgungCoroutine(1, menge, 2f, 0.2f, 0.66f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnStrahlVerfolgungCoroutine(Konstanten.STRAHLDUNKEL, menge, 2f, 0.2f, 0.66f, schussposition));
     }
 
     public void MoraenenStrahlVerzoegern()
     {
-        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(0, 3, 0f, 2f, -50f, 8f, 0.7f, 4f, schussposition));
-        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(0, 4, 0f, 0f, -26f, 8f, 0.7f, 4f, schussposition));
-        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(0, 3, 0f, 3f, 3f, 8f, 0.7f, 4f, schussposition));
-        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(0, 3, 0f, 1f, 27f, 8f, 0.7f, 4f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(Konstanten.STRAHLNORMAL, 3, 0f, 2f, -50f, 8f, 0.7f, 4f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(Konstanten.STRAHLNORMAL, 4, 0f, 0f, -26f, 8f, 0.7f, 4f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(Konstanten.STRAHLNORMAL, 3, 0f, 3f, 3f, 8f, 0.7f, 4f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(Konstanten.STRAHLNORMAL, 3, 0f, 1f, 27f, 8f, 0.7f, 4f, schussposition));
     }
 
     public void MoraenenStrahlOben()
     {
         Projektil.momentanAktiv -= 1;
-        StartCoroutine(faehigkeiten.SpawnStrahlAusschlussCoroutine(0, 3f, 3f, 0.7f, 1.3f));
+        StartCoroutine(faehigkeiten.SpawnStrahlAusschlussCoroutine(Konstanten.STRAHLNORMAL, 3f, 3f, 0.7f, 1.3f));
     }
 
     public void MoraenenStrahlObenRandom()
     {
         Projektil.momentanAktiv -= 1;
-        StartCoroutine(faehigkeiten.SpawnStrahlObenCoroutine(0, 5f, 2f, 0.25f, 1f));
+        StartCoroutine(faehigkeiten.SpawnStrahlObenCoroutine(Konstanten.STRAHLNORMAL, 5f, 2f, 0.25f, 1f));
     }
 
     /// <summary>
@@ -219,7 +219,7 @@ public class Moraene : BossVerhalten
     /// </summary>
     public void MoraenenStrahlObenAnfang(string methodenname)
     {
-        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(0, 6, 0f, 0f, -30f, 1.5f , 2.5f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(Konstanten.STRAHLNORMAL, 6, 0f, 0f, -30f, 1.5f , 2.5f, schussposition));
         Projektil.momentanAktiv += 1;
         Invoke(methodenname, 4f);
     }
@@ -229,53 +229,53 @@ public class Moraene : BossVerhalten
         // Raised by two because both MoraenenProjektileOben and MoraenenStrahlObenRandom each
         // lower it by one five seconds later.
         Projektil.momentanAktiv += 2;
-        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(1, 30, 0.1f, schussposition, new Vector2(-8f, 8f)));
-        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(0, 2, 0f, 0f, -30f, 1.5f, 2.5f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(Konstanten.DOT, 30, 0.1f, schussposition, new Vector2(-8f, 8f)));
+        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(Konstanten.STRAHLNORMAL, 2, 0f, 0f, -30f, 1.5f, 2.5f, schussposition));
         Invoke("MoraenenProjektileOben", 5f);
         Invoke("MoraenenStrahlObenRandom", 5f);
         Invoke("MoraenenProjektile", 16f);
-        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(0, 1, 0f, 13f, 0f, 16f, 13f,schussposition));
+        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(Konstanten.STRAHLNORMAL, 1, 0f, 13f, 0f, 16f, 13f,schussposition));
     }
 
     public void MoraenenProjektileV2()
     {
-        StartCoroutine(faehigkeiten.SpawnCoroutine(4, 30, 0.2f, schussposition, 6.5f));
-        StartCoroutine(faehigkeiten.SpawnCoroutine(4, 28, 0.25f, schussposition, 6.5f));
-        StartCoroutine(faehigkeiten.SpawnScatterCoroutine(1, 2, 4f, schussposition));
-        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(4, 2, 4f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.DUNKEL, 30, 0.2f, schussposition, 6.5f));
+        StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.DUNKEL, 28, 0.25f, schussposition, 6.5f));
+        StartCoroutine(faehigkeiten.SpawnScatterCoroutine(Konstanten.DOT, 2, 4f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.DUNKEL, 2, 4f, schussposition));
     }
 
     public void MoraenenProjektileAusschlussV2()
     {
-        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(4, 13, 0.4f, schussposition));
-        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(4, 9, 0.7f, schussposition + new Vector2(5f, 2f)));
-        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(4, 6, 1f, schussposition + new Vector2(5f, -2f)));
+        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.DUNKEL, 13, 0.4f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.DUNKEL, 9, 0.7f, schussposition + new Vector2(5f, 2f)));
+        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.DUNKEL, 6, 1f, schussposition + new Vector2(5f, -2f)));
 
     }
 
     public void MoraenenProjektileObenV2()
     {
         Projektil.momentanAktiv -= 1;
-        StartCoroutine(faehigkeiten.SpawnCoroutineOben(4, 23, 0.2f, 5f));
-        StartCoroutine(faehigkeiten.SpawnCoroutineOben(4, 23, 0.25f, 5f));
-        StartCoroutine(faehigkeiten.SpawnCoroutineOben(4, 7, 0.5f, 5f));
-        StartCoroutine(faehigkeiten.SpawnCoroutineOben(1, 20, 0.3f, 5));
-        StartCoroutine(faehigkeiten.SpawnCoroutineOben(1, 5, 1f, 5));
+        StartCoroutine(faehigkeiten.SpawnCoroutineOben(Konstanten.DUNKEL, 23, 0.2f, 5f));
+        StartCoroutine(faehigkeiten.SpawnCoroutineOben(Konstanten.DUNKEL, 23, 0.25f, 5f));
+        StartCoroutine(faehigkeiten.SpawnCoroutineOben(Konstanten.DUNKEL, 7, 0.5f, 5f));
+        StartCoroutine(faehigkeiten.SpawnCoroutineOben(Konstanten.DOT, 20, 0.3f, 5));
+        StartCoroutine(faehigkeiten.SpawnCoroutineOben(Konstanten.DOT, 5, 1f, 5));
     }
 
     public void MoraenenStrahlObenAnfangV2(string methodenname)
     {
-        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(1, 6, 0f, 0f, -30f, 1.5f, 2.5f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnStrahlCoroutine(Konstanten.STRAHLDUNKEL, 6, 0f, 0f, -30f, 1.5f, 2.5f, schussposition));
         Projektil.momentanAktiv += 1;
         Invoke(methodenname, 4f);
     }
 
     public void MoraenenProjektileObenAnfangV2(string methodenname)
     {
-        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(4, 30, 0.1f, schussposition, new Vector2(-8f, 8f)));
-        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(4, 30, 0.1f, schussposition, new Vector2(-8f, 8f)));
-        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(4, 30, 0.1f, schussposition, new Vector2(-8f, 8f)));
-        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(1, 15, 0.2f, schussposition, new Vector2(-8f, 8f)));
+        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(Konstanten.DUNKEL, 30, 0.1f, schussposition, new Vector2(-8f, 8f)));
+        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(Konstanten.DUNKEL, 30, 0.1f, schussposition, new Vector2(-8f, 8f)));
+        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(Konstanten.DUNKEL, 30, 0.1f, schussposition, new Vector2(-8f, 8f)));
+        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(Konstanten.DOT, 15, 0.2f, schussposition, new Vector2(-8f, 8f)));
         Projektil.momentanAktiv += 1;
         // This follow-up waits five seconds, one more than the other Anfang methods.
         Invoke(methodenname, 5f);
@@ -285,14 +285,14 @@ public class Moraene : BossVerhalten
     {
         Projektil.momentanAktiv -= 1;
         MoraenenStrahlVerfolgung(4f);
-        StartCoroutine(faehigkeiten.SpawnStrahlObenCoroutine(1, 8f, 1.1f, 0.33f, 1f));
+        StartCoroutine(faehigkeiten.SpawnStrahlObenCoroutine(Konstanten.STRAHLDUNKEL, 8f, 1.1f, 0.33f, 1f));
     }
 
     public void MoraenenStrahlObenV2()
     {
         Projektil.momentanAktiv -= 1;
         MoraenenStrahlVerfolgung(5f);
-        StartCoroutine(faehigkeiten.SpawnStrahlAusschlussCoroutine(1, 3f, 3f, 0.7f, 1.3f));
+        StartCoroutine(faehigkeiten.SpawnStrahlAusschlussCoroutine(Konstanten.STRAHLDUNKEL, 3f, 3f, 0.7f, 1.3f));
     }
     public override void SpawnLifeBar(Vector2 position)
     {

@@ -15,22 +15,22 @@ public class MoraenenGeneral : GegnerVerhalten
         float rng = Random.Range(0f, 1f);
         Debug.Log(rng);
         if (rng < 0.33f) {
-            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(1, 4, 1.3f, schussposition, 0, new Vector2(1.5f, 1.5f), 0.1f, 1));
-            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(1, 2, 2.6f, schussposition, 0, new Vector2(1.5f, 1.5f), 1.2f, 1));
+            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.DOT, 4, 1.3f, schussposition, 0, new Vector2(1.5f, 1.5f), 0.1f, 1));
+            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.DOT, 2, 2.6f, schussposition, 0, new Vector2(1.5f, 1.5f), 1.2f, 1));
             Debug.Log("if");
 
         } else if (rng < 0.66f)
         {
-            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(3, 5, 1.33f, schussposition, 0, new Vector2(1, 1), 1f, 1));
+            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.VERFOLGUNG, 5, 1.33f, schussposition, 0, new Vector2(1, 1), 1f, 1));
             Debug.Log("else if");
         } else
         {
-            StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(1, 5, 1.2f, schussposition));
+            StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.DOT, 5, 1.2f, schussposition));
             Debug.Log("else");
         }
         if (rage)
         {
-            StartCoroutine(faehigkeiten.SpawnEverywhereCoroutine(1, 7, 0.6f));
+            StartCoroutine(faehigkeiten.SpawnEverywhereCoroutine(Konstanten.DOT, 7, 0.6f));
         }
     }
 

@@ -21,7 +21,7 @@ public class MoraenenPeasant : GegnerVerhalten
         float rng = Random.Range(0f, 1f);
         if (rng < .33f)
         {
-            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(1, 7, .8f, schussposition, 0, new Vector2(1, 1), .33f, 0.75f));
+            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.DOT, 7, .8f, schussposition, 0, new Vector2(1, 1), .33f, 0.75f));
         }
         else if (rng < .66f)
         {
@@ -29,7 +29,7 @@ public class MoraenenPeasant : GegnerVerhalten
         }
         else
         {
-            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(1, 13, 0.5f, schussposition, 0, new Vector2(1, 1), 1.2f, 0.75f));
+            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.DOT, 13, 0.5f, schussposition, 0, new Vector2(1, 1), 1.2f, 0.75f));
         }
 
         // While enraged, each turn costs 15% of current HP, so the drain shrinks as health falls,
@@ -37,7 +37,7 @@ public class MoraenenPeasant : GegnerVerhalten
         if (rage)
         {
             Damage(GetHP() * 0.15f);
-            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(1, 13, 0.5f, schussposition, 0, new Vector2(1, 1), 1.2f, 0.75f));
+            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.DOT, 13, 0.5f, schussposition, 0, new Vector2(1, 1), 1.2f, 0.75f));
         }
     }
 
@@ -46,13 +46,13 @@ public class MoraenenPeasant : GegnerVerhalten
         // Undoes the increment made in MoraenenProjektileObenAnfang; the two must stay paired or
         // the active-attack count drifts.
         Projektil.momentanAktiv--;
-        StartCoroutine(faehigkeiten.SpawnCoroutineOben(1, 15, .4f, 5f));
-        StartCoroutine(faehigkeiten.SpawnCoroutineOben(1, 5, 1.2f, 5f));
+        StartCoroutine(faehigkeiten.SpawnCoroutineOben(Konstanten.DOT, 15, .4f, 5f));
+        StartCoroutine(faehigkeiten.SpawnCoroutineOben(Konstanten.DOT, 5, 1.2f, 5f));
     }
 
     public void MoraenenProjektileObenAnfang(string methodenname)
     {
-        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(1, 12, 0.66f, schussposition, new Vector2(-8, 8)));
+        StartCoroutine(faehigkeiten.SpawnCoroutineVector2(Konstanten.DOT, 12, 0.66f, schussposition, new Vector2(-8, 8)));
         // Held high for the 1.7 s gap until the second half fires, so the turn is not treated as
         // finished in between.
         Projektil.momentanAktiv++;

@@ -39,24 +39,24 @@ public class Oberst : GegnerVerhalten
             }
             else if (rng < .66f)
             {
-                StartCoroutine(faehigkeiten.SpawnSpinningStrahl(2, 1, 0, new Vector2(-3.5f, -1.5f), 10f));
+                StartCoroutine(faehigkeiten.SpawnSpinningStrahl(Konstanten.WASSERSTRAHL, 1, 0, new Vector2(-3.5f, -1.5f), 10f));
                 StartCoroutine(faehigkeiten.SpawnNormalHatCoroutine(schussposition, 0.5f, 15f, 1.2f, 0.8f));
             }
         }  
         else
         {
             if (runde == 1)
-                StartCoroutine(faehigkeiten.SpawnProjekilExceptToPlayer(7, 11, .7f, schussposition, new Vector2(1, 1), 1f, 0.8f, 0.75f));
+                StartCoroutine(faehigkeiten.SpawnProjekilExceptToPlayer(Konstanten.NORMAL_BULLET, 11, .7f, schussposition, new Vector2(1, 1), 1f, 0.8f, 0.75f));
             else if (runde == 2)
-                StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(2, 2, 4f, schussposition, 3, new Vector2(1, 1), 0.3f, 0.8f));
+                StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.KOLLISION, 2, 4f, schussposition, 3, new Vector2(1, 1), 0.3f, 0.8f));
             else if (runde == 3)
-                StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(7, 7, 1.2f, schussposition, 0));
+                StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.NORMAL_BULLET, 7, 1.2f, schussposition, 0));
             else if (runde == 4)
-                StartCoroutine(faehigkeiten.SpawnCoroutine(6, 7, 0.5f, schussposition, 0));
+                StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.VERFOLGUNG_MISSLE, 7, 0.5f, schussposition, 0));
             else if (runde == 6)
             {
-                StartCoroutine(Bomb(2, 4f, 3, 2));
-                StartCoroutine(Bomb(2, 8f, 3.5f, 4));
+                StartCoroutine(Bomb(Konstanten.KOLLISION, 4f, 3, 2));
+                StartCoroutine(Bomb(Konstanten.KOLLISION, 8f, 3.5f, 4));
             }
             // Resets after turn 6 so the next call increments to 1 and the cycle restarts.
             if (runde >= 6)
@@ -83,7 +83,7 @@ public class Oberst : GegnerVerhalten
         float spawnY = Random.Range(-2.7f, 2.7f);
 
         Rigidbody2D RB = faehigkeiten.SpawnFett(projektilArt, new Vector2(0f, spawnY), new Vector2(-speed, 0f));
-        StartCoroutine(faehigkeiten.Bomb(0, new Vector2(spawnX, spawnY), speed, anzahl, .2f, RB, 0f));
+        StartCoroutine(faehigkeiten.Bomb(Konstanten.NORMAL, new Vector2(spawnX, spawnY), speed, anzahl, .2f, RB, 0f));
     }
 
     public override void SpawnLifeBar(Vector2 position)

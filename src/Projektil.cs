@@ -25,7 +25,7 @@ public class Projektil : ScriptableObject
     public Rigidbody2D SpawnKollisionen(Vector2 ursprung, Vector2 richtung, int anzahlKollisionen)
     {
         // Prefab index 2 must carry Kollisions_Projektilscript.
-        Rigidbody2D projektil1 = Instantiate(projektilRigidbody[2], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
+        Rigidbody2D projektil1 = Instantiate(projektilRigidbody[Konstanten.KOLLISION], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
 
         projektil1.velocity = richtung;
         projektil1.GetComponent<Kollisions_Projektilscript>().setKollisionen(anzahlKollisionen);
@@ -86,7 +86,7 @@ public class Projektil : ScriptableObject
             float random = Random.Range(-5f, 5f);
             // Only for kind 2 is a draw inside (-0.8, 0.8) redrawn, and only once, so a small
             // vertical factor is still possible.
-            if (random < 0.8 && random > -0.8 && projektilArt == 2) { random = Random.Range(-5f, 5f); }
+            if (random < 0.8 && random > -0.8 && projektilArt == Konstanten.KOLLISION) { random = Random.Range(-5f, 5f); }
             // Example: geschwindigkeit 6 and random 3 give a velocity of (-6, 3), so it always
             // moves left.
             Spawn(projektilArt, ursprung, new Vector2(geschwindigkeit * -1f, random * geschwindigkeit / 6f));
@@ -163,7 +163,7 @@ public class Projektil : ScriptableObject
         {
             // Only kind 2 gets the negated speed and the collisions. Any other kind passes 0 and
             // so takes the fixed (-7, ...) fan, where speed is not used.
-            if (projektilArt == 2) { SpawnScatter(projektilArt, ursprung, (-speed), kollisionen); }
+            if (projektilArt == Konstanten.KOLLISION) { SpawnScatter(projektilArt, ursprung, (-speed), kollisionen); }
             else SpawnScatter(projektilArt, ursprung, (speed), 0);
             if (i == wieOft - 1)
                 momentanAktiv -= 1;
@@ -203,7 +203,7 @@ public class Projektil : ScriptableObject
         for (int i = 0; i < 6; i++)
         {
             // Prefab index 3 must carry Verfolgungs_StoppScript.
-            Spawn(3, ursprung, new Vector2(-5.5f, 5f - i * 1.8f * Random.Range(1f, 1.2f))).GetComponent<Verfolgungs_StoppScript>().zeit = inaktivDauer;
+            Spawn(Konstanten.VERFOLGUNG, ursprung, new Vector2(-5.5f, 5f - i * 1.8f * Random.Range(1f, 1.2f))).GetComponent<Verfolgungs_StoppScript>().zeit = inaktivDauer;
         }
     }
 
@@ -424,9 +424,9 @@ public class Projektil : ScriptableObject
     public Rigidbody2D SpawnHatSinusH(float moveSpeed, float frequency, float magnitude, Vector2 ursprung)
     {
 
-        Rigidbody2D projektil1 = Instantiate(projektilRigidbody[5], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
+        Rigidbody2D projektil1 = Instantiate(projektilRigidbody[Konstanten.HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
         projektil1.GetComponent<Hat_Projektilscript>().StartSinusH(moveSpeed, frequency, magnitude);
-        Rigidbody2D warnung = Instantiate(projektilRigidbody[8], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
+        Rigidbody2D warnung = Instantiate(projektilRigidbody[Konstanten.WARN_HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
         // The kind 8 copy from the same point moves 1.5 times faster, so it travels ahead of the
         // kind 5.
         warnung.GetComponent<Hat_Projektilscript>().StartSinusH(moveSpeed * 1.5f, frequency, magnitude);
@@ -435,10 +435,10 @@ public class Projektil : ScriptableObject
 
     public Rigidbody2D SpawnHatSinusV(float moveSpeed, float frequency, float magnitude, Vector2 ursprung)
     {
-        Rigidbody2D warnung = Instantiate(projektilRigidbody[5], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
+        Rigidbody2D warnung = Instantiate(projektilRigidbody[Konstanten.HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
         warnung.GetComponent<Hat_Projektilscript>().StartSinusV(moveSpeed, frequency, magnitude);
         // Here kind 8 gets the 1.2 times speed and is the one returned.
-        Rigidbody2D projektil1 = Instantiate(projektilRigidbody[8], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
+        Rigidbody2D projektil1 = Instantiate(projektilRigidbody[Konstanten.WARN_HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
         projektil1.GetComponent<Hat_Projektilscript>().StartSinusV(moveSpeed * 1.2f, frequency, magnitude);
         return projektil1;
     }
@@ -446,9 +446,9 @@ public class Projektil : ScriptableObject
     public Rigidbody2D SpawnHatZigzag(float moveSpeed, float xWeite, float yWeite, Vector2 ursprung)
     {
 
-        Rigidbody2D projektil1 = Instantiate(projektilRigidbody[5], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
+        Rigidbody2D projektil1 = Instantiate(projektilRigidbody[Konstanten.HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
         projektil1.GetComponent<Hat_Projektilscript>().StartZigzag(moveSpeed, xWeite, yWeite);
-        Rigidbody2D warnung = Instantiate(projektilRigidbody[8], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
+        Rigidbody2D warnung = Instantiate(projektilRigidbody[Konstanten.WARN_HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
         warnung.GetComponent<Hat_Projektilscript>().StartZigzag(moveSpeed*1.5f, xWeite, yWeite);
         return projektil1;
     }
@@ -458,9 +458,9 @@ public class Projektil : ScriptableObject
         // One float argument selects the float overload, so y is anywhere in -5..0.5. x is kept
         // from ursprung.
         Vector3 randomPosition = new Vector3(ursprung.x, Random.Range(-5, 0.5f));
-        Rigidbody2D projektil1 = Instantiate(projektilRigidbody[5], randomPosition, Quaternion.identity, ResourceScript.projectileContainer);
+        Rigidbody2D projektil1 = Instantiate(projektilRigidbody[Konstanten.HAT], randomPosition, Quaternion.identity, ResourceScript.projectileContainer);
         projektil1.GetComponent<Hat_Projektilscript>().StartZigzag(moveSpeed, xWeite, yWeite);
-        Rigidbody2D warnung = Instantiate(projektilRigidbody[8], randomPosition, Quaternion.identity, ResourceScript.projectileContainer);
+        Rigidbody2D warnung = Instantiate(projektilRigidbody[Konstanten.WARN_HAT], randomPosition, Quaternion.identity, ResourceScript.projectileContainer);
         warnung.GetComponent<Hat_Projektilscript>().StartZigzag(moveSpeed * 1.5f, xWeite, yWeite);
         return projektil1;
     }
@@ -468,8 +468,8 @@ public class Projektil : ScriptableObject
     public Rigidbody2D SpawnHatBlumenCircle(bool warn, float moveSpeed, float height, float width, Vector2 ursprung, float lifetime, bool isShrinking, float maxSize, float minSize)
     {
         Rigidbody2D projektil1;
-        if (warn == false) { projektil1 = Instantiate(projektilRigidbody[5], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
-        else { projektil1 = Instantiate(projektilRigidbody[8], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
+        if (warn == false) { projektil1 = Instantiate(projektilRigidbody[Konstanten.HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
+        else { projektil1 = Instantiate(projektilRigidbody[Konstanten.WARN_HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
         projektil1.GetComponent<Hat_Projektilscript>().StartBlumenCircle(moveSpeed, height, width,ursprung, lifetime, isShrinking, maxSize, minSize);
         return projektil1;
     }
@@ -507,8 +507,8 @@ public class Projektil : ScriptableObject
     public Rigidbody2D SpawnHatCircle(bool warn, float moveSpeed, float height, float width, Vector2 ursprung, float lifetime, bool isShrinking, float maxSize, float minSize)
     {
         Rigidbody2D projektil1;
-        if (warn == false) { projektil1 = Instantiate(projektilRigidbody[5], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
-        else { projektil1 = Instantiate(projektilRigidbody[8], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
+        if (warn == false) { projektil1 = Instantiate(projektilRigidbody[Konstanten.HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
+        else { projektil1 = Instantiate(projektilRigidbody[Konstanten.WARN_HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
         projektil1.GetComponent<Hat_Projektilscript>().StartCircle(moveSpeed, height, width, ursprung, lifetime, isShrinking, maxSize, minSize);
         return projektil1;
     }
@@ -516,8 +516,8 @@ public class Projektil : ScriptableObject
     public Rigidbody2D SpawnHatHorizontalEKG(bool warn, float moveSpeed, float height, float width, Vector2 ursprung, float lifetime, bool isShrinking, float maxSize, float minSize)
     {
         Rigidbody2D projektil1;
-        if (warn == false) { projektil1 = Instantiate(projektilRigidbody[5], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
-        else { projektil1 = Instantiate(projektilRigidbody[8], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
+        if (warn == false) { projektil1 = Instantiate(projektilRigidbody[Konstanten.HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
+        else { projektil1 = Instantiate(projektilRigidbody[Konstanten.WARN_HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
         projektil1.GetComponent<Hat_Projektilscript>().StartHEKG(moveSpeed, height, width, ursprung, lifetime, isShrinking, maxSize, minSize);
         return projektil1;
     }
@@ -539,8 +539,8 @@ public class Projektil : ScriptableObject
     public Rigidbody2D SpawnHatVertikalEKG(bool warn, float moveSpeed, float height, float width, Vector2 ursprung, float lifetime, bool isShrinking, float maxSize, float minSize)
     {
         Rigidbody2D projektil1;
-        if (warn == false) { projektil1 = Instantiate(projektilRigidbody[5], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
-        else { projektil1 = Instantiate(projektilRigidbody[8], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
+        if (warn == false) { projektil1 = Instantiate(projektilRigidbody[Konstanten.HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
+        else { projektil1 = Instantiate(projektilRigidbody[Konstanten.WARN_HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer); }
         projektil1.GetComponent<Hat_Projektilscript>().StartVEKG(moveSpeed, height, width, ursprung, lifetime, isShrinking, maxSize, minSize);
         return projektil1;
     }
@@ -561,7 +561,7 @@ public class Projektil : ScriptableObject
     public Rigidbody2D SpawnHatUpAndDown(float waitTime, float height, Vector2 ursprung, float lifetime, string whatDirection)
     {
 
-        Rigidbody2D projektil1 = Instantiate(projektilRigidbody[5], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
+        Rigidbody2D projektil1 = Instantiate(projektilRigidbody[Konstanten.HAT], ursprung, Quaternion.identity, ResourceScript.projectileContainer);
         projektil1.GetComponent<Hat_Projektilscript>().StartUpAndDown(waitTime, height, ursprung, lifetime, whatDirection);
         return projektil1;
     }
@@ -589,7 +589,7 @@ public class Projektil : ScriptableObject
         // These do not touch the shared counter.
         for (int i = 0; i < wieOft; i++)
         {
-            SpawnProjektilToPlayer(5, ursprung, 0, new Vector2(0.75f, 0.75f));
+            SpawnProjektilToPlayer(Konstanten.HAT, ursprung, 0, new Vector2(0.75f, 0.75f));
             yield return new WaitForSeconds(abstand);
         }
     }
@@ -598,7 +598,7 @@ public class Projektil : ScriptableObject
     {
         for (int i = 0; i < wieOft; i++)
         {
-            SpawnProjektilToPlayer(5, ursprung, 0, new Vector2(0.75f, 0.75f),inaccuracy, speed);
+            SpawnProjektilToPlayer(Konstanten.HAT, ursprung, 0, new Vector2(0.75f, 0.75f),inaccuracy, speed);
             yield return new WaitForSeconds(abstand);
         }
     }
@@ -699,11 +699,11 @@ public class Projektil : ScriptableObject
         // spawn-time position after 1.25 s whatever the distance.
         Vector2 richtung = player.transform.position - new Vector3(ursprung.x, ursprung.y, 0f); //karthesy
         richtung = richtung * new Vector2(0.8f, 0.8f);
-        if (projektilArt == 2) { return SpawnKollisionen(ursprung, richtung, anzahlKollisionen); }
-        if (projektilArt == 5) {
+        if (projektilArt == Konstanten.KOLLISION) { return SpawnKollisionen(ursprung, richtung, anzahlKollisionen); }
+        if (projektilArt == Konstanten.HAT) {
             // Kind 5 is paired with a kind 8 from the same point at 1.2 times the speed, so it
             // runs ahead along the same line.
-            Spawn(8, ursprung, richtung * 1.2f);
+            Spawn(Konstanten.WARN_HAT, ursprung, richtung * 1.2f);
             return Spawn(projektilArt, ursprung, richtung); }
         return Spawn(projektilArt, ursprung, richtung);
     }
@@ -715,9 +715,9 @@ public class Projektil : ScriptableObject
         Vector2 richtung = player.transform.position - new Vector3(ursprung.x, ursprung.y, 0f); //karthesy
         richtung = richtung * new Vector2(0.8f, 0.8f);
         Rigidbody2D projektil;
-        if (projektilArt == 2) { projektil = SpawnKollisionen(ursprung, richtung, anzahlKollisionen); }
-        else if (projektilArt == 5) {
-            Transform localScaleF = Spawn(8, ursprung, richtung * 1.2f).transform;
+        if (projektilArt == Konstanten.KOLLISION) { projektil = SpawnKollisionen(ursprung, richtung, anzahlKollisionen); }
+        else if (projektilArt == Konstanten.HAT) {
+            Transform localScaleF = Spawn(Konstanten.WARN_HAT, ursprung, richtung * 1.2f).transform;
             // The scale is multiplied per component. A Vector2 operand sets z to 0.
             localScaleF.localScale = localScaleF.localScale * localScale;
             projektil = Spawn(projektilArt, ursprung, richtung);
@@ -737,10 +737,10 @@ public class Projektil : ScriptableObject
         // lies in 0.6..1.0, and x stays at 0.8.
         richtung = richtung * new Vector2(0.8f * speed, Random.Range(0.8f - inaccuracy, 0.8f + inaccuracy) * speed);
         Rigidbody2D projektil;
-        if (projektilArt == 2) { projektil = SpawnKollisionen(ursprung, richtung, anzahlKollisionen); }
-        else if (projektilArt == 5) {
+        if (projektilArt == Konstanten.KOLLISION) { projektil = SpawnKollisionen(ursprung, richtung, anzahlKollisionen); }
+        else if (projektilArt == Konstanten.HAT) {
             // This overload puts the kind 8 companion at 1.35 times the speed, not 1.2.
-            Transform localScaleF = Spawn(8, ursprung, richtung * 1.35f).transform;
+            Transform localScaleF = Spawn(Konstanten.WARN_HAT, ursprung, richtung * 1.35f).transform;
             localScaleF.localScale = localScaleF.localScale * localScale;
             projektil = Spawn(projektilArt, ursprung, richtung);
         }

@@ -113,22 +113,22 @@ public class Prosciutto : BossVerhalten
 
     public void Attack_Circle_Following_Grenade()
     {
-        StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(2, 4, 1.5f, schussposition, 3));
+        StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.KOLLISION, 4, 1.5f, schussposition, 3));
         StartCoroutine(faehigkeiten.SpawnHatCircleCoroutine(1, 0, new Vector2(-4f, -0.5f), 4f, 5.8f, 5.8f, 10f, true, 6.4f, 1.2f));
     }
 
     public void Attack_Following_Grenade_Hell()
     {
-        StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(2, 8, .1f, schussposition, 5));
+        StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.KOLLISION, 8, .1f, schussposition, 5));
         Projektil.momentanAktiv--;
 
     }
 
     public void Attack_Grenade_Diagonal()
     {
-        StartCoroutine(faehigkeiten.SpawnCoroutine(2, 4, 2f, schussposition, 6f));
-        StartCoroutine(faehigkeiten.SpawnCoroutine(2, 6, 1.5f, schussposition, 6f));
-        StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(2, 3, 2.6f, schussposition, 4));
+        StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.KOLLISION, 4, 2f, schussposition, 6f));
+        StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.KOLLISION, 6, 1.5f, schussposition, 6f));
+        StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.KOLLISION, 3, 2.6f, schussposition, 4));
     }
 
     public void Attack_Hat_Zigzags()
@@ -140,18 +140,18 @@ public class Prosciutto : BossVerhalten
 
     public void Attack_Spinning_Kreuz()
     {
-        StartCoroutine(faehigkeiten.SpawnSpinningStrahl(3, 2, 0f, new Vector2(-4.5f, -1.5f), 20f));
+        StartCoroutine(faehigkeiten.SpawnSpinningStrahl(Konstanten.WASSERSTRAHLCROSS, 2, 0f, new Vector2(-4.5f, -1.5f), 20f));
     }
 
     public void Attack_Spinning_Strahl()
     {
-        StartCoroutine(faehigkeiten.SpawnSpinningStrahl(2, 1, 0f, new Vector2(-3.5f, -1.5f), 10f));
-        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(7, 9, 1, schussposition));
+        StartCoroutine(faehigkeiten.SpawnSpinningStrahl(Konstanten.WASSERSTRAHL, 1, 0f, new Vector2(-3.5f, -1.5f), 10f));
+        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.NORMAL_BULLET, 9, 1, schussposition));
     }
 
     public void Attack_Gun()
     {
-        StartCoroutine(faehigkeiten.SpawnBullet(7, 10, 1.2f, schussposition, new Vector2(-15, 0)));
+        StartCoroutine(faehigkeiten.SpawnBullet(Konstanten.NORMAL_BULLET, 10, 1.2f, schussposition, new Vector2(-15, 0)));
     }
     public void Attack_Hat_Wave()
     {
@@ -165,7 +165,7 @@ public class Prosciutto : BossVerhalten
         faehigkeiten.SpawnHatUpAndDown(17.3f, -0.5f, new Vector2(-4f, 3.5f), 14.1f, "down");
         faehigkeiten.SpawnHatUpAndDown(17.3f, -4f, new Vector2(0f, -0.5f), 14.1f, "left");
         faehigkeiten.SpawnHatUpAndDown(17.3f, -4f, new Vector2(-8f, -0.5f), 14.1f, "right");
-        StartCoroutine(SpawnCoroutineWall(7, 5, 2.3f, schussposition, new Vector2(-3.75f, 0f)));
+        StartCoroutine(SpawnCoroutineWall(Konstanten.NORMAL_BULLET, 5, 2.3f, schussposition, new Vector2(-3.75f, 0f)));
     }
 
     /// <summary>
@@ -211,22 +211,22 @@ public class Prosciutto : BossVerhalten
 
     public void Attack_Hat_Sinus_H()
     {
-        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(7, 9, 0.8f, schussposition));
-        StartCoroutine(faehigkeiten.SpawnCoroutine(7, 40, .15f, schussposition, 6.5f));
+        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.NORMAL_BULLET, 9, 0.8f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.NORMAL_BULLET, 40, .15f, schussposition, 6.5f));
         StartCoroutine(faehigkeiten.SpawnRandomHatHorizontalCoroutine(4, 1.7f, 5.5f, 10f, 1.4f, 3f, -3f));
     }
 
     public void Attack_Hat_Sinus_V()
     {
-        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(7, 9, 0.8f, schussposition));
-        StartCoroutine(faehigkeiten.SpawnCoroutine(7, 40, .15f, schussposition, 6.5f));
+        StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.NORMAL_BULLET, 9, 0.8f, schussposition));
+        StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.NORMAL_BULLET, 40, .15f, schussposition, 6.5f));
         StartCoroutine(faehigkeiten.SpawnRandomHatVertikalCoroutine(5, 2f, 6.5f, 10, 1f, 6f, -.5f));
     }
     public void Attack_Hat_Mischung()
     {
-        StartCoroutine(faehigkeiten.SpawnCoroutine(7, 25, .25f, schussposition, 6.5f));
-        StartCoroutine(faehigkeiten.SpawnCoroutine(7, 20, .3f, schussposition, 6.5f));
-        StartCoroutine(faehigkeiten.SpawnEverywhereCoroutine(7, 17, .4f));
+        StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.NORMAL_BULLET, 25, .25f, schussposition, 6.5f));
+        StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.NORMAL_BULLET, 20, .3f, schussposition, 6.5f));
+        StartCoroutine(faehigkeiten.SpawnEverywhereCoroutine(Konstanten.NORMAL_BULLET, 17, .4f));
     }
 
     /// <summary>
@@ -258,7 +258,7 @@ public class Prosciutto : BossVerhalten
 
     public void Attack_Final_2()
     {
-        StartCoroutine(faehigkeiten.SpawnSpinningStrahl(2, 1, 0f, new Vector2(-4.5f, -1.5f), 14f));
+        StartCoroutine(faehigkeiten.SpawnSpinningStrahl(Konstanten.WASSERSTRAHL, 1, 0f, new Vector2(-4.5f, -1.5f), 14f));
         StartCoroutine(faehigkeiten.SpawnHatCoroutine(10, 1.5f, new Vector2(schussposition.x, -4.5f), 0.15f, 46f, 92f, 3f));
     }
 
@@ -273,8 +273,8 @@ public class Prosciutto : BossVerhalten
         // so it varies with frame rate.
         while(true)
         {
-            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(2, 5, 0.9f, schussposition, 2));
-            StartCoroutine(faehigkeiten.SpawnCoroutine(6, 7, 3.5f, schussposition, 3f));
+            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.KOLLISION, 5, 0.9f, schussposition, 2));
+            StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.VERFOLGUNG_MISSLE, 7, 3.5f, schussposition, 3f));
             yield return new WaitForSeconds(Time.deltaTime * 180);
         }
     }

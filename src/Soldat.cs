@@ -68,12 +68,12 @@ public class Soldat : GegnerVerhalten
             else if (rng < 7.5f && attack != 3)
             {
                 attack = 3;
-                StartCoroutine(faehigkeiten.SpawnScatterCoroutine(2, 2, 1.5f, schussposition, 4f, 3));
+                StartCoroutine(faehigkeiten.SpawnScatterCoroutine(Konstanten.KOLLISION, 2, 1.5f, schussposition, 4f, 3));
             }
             else
             {
                 attack = 4;
-                StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(2, 3, 1.7f, schussposition, 3));
+                StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.KOLLISION, 3, 1.7f, schussposition, 3));
             }
         }
     }
@@ -85,7 +85,7 @@ public class Soldat : GegnerVerhalten
 
     public void Revenge()
     {
-        StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(2, 5, 0.2f, schussposition, 3));
+        StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.KOLLISION, 5, 0.2f, schussposition, 3));
     }
 
     public void RoundEnd()

@@ -20,7 +20,7 @@ public class TutorialDummy : GegnerVerhalten
     {
         // Fires one slow shot and attaches the info icon to it so the hint travels with the
         // projectile.
-        Anheften(faehigkeiten.Spawn(0, transform.position, new Vector3(-3f, 0, 0)));
+        Anheften(faehigkeiten.Spawn(Konstanten.NORMAL, transform.position, new Vector3(-3f, 0, 0)));
     }
 
     public void Anheften(Rigidbody2D rigid)

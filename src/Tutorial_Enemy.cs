@@ -21,19 +21,19 @@ public class Tutorial_Enemy : BossVerhalten
     {
         if(GetHP() > maxHP * 0.8)
         {
-            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(0, 7, .7f, schussposition, 0));    
+            StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.NORMAL, 7, .7f, schussposition, 0));    
         } else if(GetHP() > maxHP * 0.6)
         {
-            StartCoroutine(faehigkeiten.SpawnCoroutine(1, 20, .3f, schussposition, 6f));
+            StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.DOT, 20, .3f, schussposition, 6f));
         }
         else if (GetHP() > maxHP * 0.3)
         {
-            StartCoroutine(faehigkeiten.SpawnCoroutine(3, 6, 1f, schussposition, new Vector2(20f, 40f)));
+            StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.VERFOLGUNG, 6, 1f, schussposition, new Vector2(20f, 40f)));
         } 
         else
         {
-            StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(0, 4, 1.3f, schussposition));
-            StartCoroutine(faehigkeiten.SpawnCoroutine(3, 4, 1.4f, schussposition, new Vector2(20f, 40f)));
+            StartCoroutine(faehigkeiten.SpawnAusschlussCoroutine(Konstanten.NORMAL, 4, 1.3f, schussposition));
+            StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.VERFOLGUNG, 4, 1.4f, schussposition, new Vector2(20f, 40f)));
         }
     }
 
@@ -49,8 +49,8 @@ public class Tutorial_Enemy : BossVerhalten
     public override void LetzterAngriff()
     {
         GetComponentInChildren<AufloesenScript>().Aufloesen();
-        StartCoroutine(faehigkeiten.SpawnCoroutine(1, 25, .45f, schussposition, 6f));
-        StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(0, 5, 3f, schussposition, 0));
+        StartCoroutine(faehigkeiten.SpawnCoroutine(Konstanten.DOT, 25, .45f, schussposition, 6f));
+        StartCoroutine(faehigkeiten.SpawnProjekilToPlayer(Konstanten.NORMAL, 5, 3f, schussposition, 0));
     }
 
     public override void NoHP()
