@@ -17,7 +17,7 @@ public class UrsprungsProjektil : MonoBehaviour
         Vector2 v = GetComponent<Rigidbody2D>().velocity;
         // Converts radians to degrees; velocity (0,-1) gives -90, and the extra 180 turns the
         // sprite to point along its flight.
-        float angle = Mathf.Atan2(v.y, v.x) * 57.29578f;
+        float angle = Mathf.Atan2(v.y, v.x) * Mathf.Rad2Deg;
         transform.rotation = Quaternion.AngleAxis(angle, Vector3.forward);
         transform.Rotate(new Vector3(0, 0, 180));
         StartCoroutine(CheckOut());
