@@ -413,10 +413,7 @@ public class Projektil : ScriptableObject
             }
             consistent++;
             rounds++;
-            if (strahl)
-            {
             strahl.transform.eulerAngles = new Vector3(0, 0, spin);
-            }
             yield return new WaitForSeconds(Time.deltaTime / 2);
         }
     }
